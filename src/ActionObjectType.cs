@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum ActionObjectType
+{
+    None,
+    Ejector,
+    Trampoline,
+    Basket
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum CharacterColors{
+	BodyColor,
+	Wear1Color,
+	Wear2Color,
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface CoinSpawner{
+	Coin SpawnCoin( Vector2 position );
+}

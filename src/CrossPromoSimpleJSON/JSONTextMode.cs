@@ -1,0 +1,6 @@
+namespace CrossPromoSimpleJSON {
+  public enum JSONTextMode {
+    Compact,
+    Indent
+  }
+}

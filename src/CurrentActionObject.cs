@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface CurrentActionObject{
+	ActionObject GetCurrentActionObject( int offset = 0 );
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public abstract class DBClass : MonoBehaviour {
+	
+	public abstract void Init ();
+
+}

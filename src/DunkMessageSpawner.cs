@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface DunkMessageSpawner{
+	DunkMessage SpawnDunkMessage( GameObject objectPrefab );
+	DunkMessage SpawnDunkMessage();
+	DunkMessage SpawnTooEarlyMessage();
+}

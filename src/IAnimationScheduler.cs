@@ -1,0 +1,3 @@
+public interface IAnimationScheduler{
+	void Register( BaseCanvasAnimation toRegister, float onPhase );
+}

@@ -1,0 +1,4 @@
+public interface IContinueSceneDirector {
+	void ContinueGame();
+	void LoadMainScreen();
+}

@@ -1,0 +1,6 @@
+using System;
+using UnityEngine;
+
+public interface IEnviroObject {
+	void Init( Action<MonoBehaviour> destroyObject );
+}

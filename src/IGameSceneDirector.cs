@@ -1,0 +1,6 @@
+public interface IGameSceneDirector {
+	void			PrecacheMainScene();
+	void			ActivateMainScene();
+	bool			IsMainScenePrecaching();
+	void			LoadContinueScene();
+}

@@ -1,0 +1,6 @@
+public interface IMainSceneDirector {
+	void StartGame();
+	void OpenStore();
+	void OpenOptions();
+	void OpenVIPExplain();
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IMicroNative{
+	void ClearAlarmAndInit( string microUrl );
+	void OnApplicationGoBackgroundFocus();
+	void CachePackForUpload( string json, bool sendToServer );
+}

@@ -1,0 +1,4 @@
+public interface IPauseSceneDirector {
+	void ContinueGame();
+	void LoadMainScreen();
+}

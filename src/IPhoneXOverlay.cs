@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class IPhoneXOverlay : MonoBehaviour {
+
+    private void Awake() {
+        if (!PlatformRecognition.IsEditor || !PlatformRecognition.IsIPhoneX) {
+            Destroy(gameObject);
+        }
+    }
+}

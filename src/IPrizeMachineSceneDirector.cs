@@ -1,0 +1,3 @@
+public interface IPrizeMachineSceneDirector {
+	void BackToStore();
+}

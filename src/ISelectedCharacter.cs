@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ISelectedCharacter{
+	CharacterType SelectedCharacterType { get; }
+	StoreCharacter SelectedCharacterVisual { get; }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface ISessionInfo{
+	int SessionCoins { get; }
+	int SessionScore { get; }
+}

@@ -1,0 +1,4 @@
+public interface IStoreSceneDirector {
+	void BackToMainScene();
+	void OpenPrizeMachine();
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace JalvoVio {
+
+  namespace Internal.RC {
+
+    [Serializable]
+    public struct AchievementsCfg {
+      public RCAchievement achievementEnum;
+      public String achievementId;
+    }
+  }
+}

@@ -1,0 +1,4 @@
+namespace JalvoVio {
+
+  public delegate string ConflictResolver (string snapBaseData, string snapSecondData);
+}

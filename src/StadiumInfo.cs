@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface StadiumInfo{
+	bool IsLastSectionOnStadium();
+}

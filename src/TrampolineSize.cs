@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public enum TrampolineSize{
+	 Small, Medium, Big
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+using Spine;
+using Spine.Unity;
+
+public interface TrampolineSubModelProvider{
+	SkeletonAnimation GetSkeletonAnimation();
+	Transform GetPivot();
+}

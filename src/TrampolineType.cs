@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public enum TrampolineType{
+	Normal, Strong, SuperStrong
+}
