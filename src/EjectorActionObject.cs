@@ -1,6 +1,6 @@
 using UnityEngine;
 using Spine.Unity;
-using CommonExtensions;
+using static CommonExtensions;
 
 public class EjectorActionObject : ActionObject {
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Spine;
 using Spine.Unity;
-using CommonExtensions;
+using static CommonExtensions;
 
 public class EjectorActionObjectModel : MonoBehaviour {
 

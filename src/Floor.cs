@@ -1,5 +1,5 @@
 using UnityEngine;
-using CommonExtensions;
+using static CommonExtensions;
 
 public class Floor : MonoBehaviour {
     

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using CommonExtensions;
+using static CommonExtensions;
 
 public class FloorCollider : MonoBehaviour {
     private Camera cam;

@@ -2,8 +2,9 @@ using System;
 using System.Collections;
 using System.Security.Cryptography;
 using System.Text;
-using SelbeDor.Transaction;
-using SimpleJSON;
+using static SelbeDor.Transaction;
+using CrossPromoSimpleJSON;
+using HttpRequest = HttpRequestPlayFab;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SimpleJSON;
+using CrossPromoSimpleJSON;
 using UnityEngine.UI;
 
 [RequireComponent(typeof(GoogleTagEditorMode))]

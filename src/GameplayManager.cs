@@ -87,6 +87,10 @@ public class GameplayManager : MonoBehaviour {
 	{
 		isInGameplay = false;
 		pauseController.OnAbortSession();
+		if(!director.IsMainScenePrecaching())
+		{
+			director.PrecacheMainScene();
+		}
 		StartCoroutine(EndSessionCor(false));
 	}
 

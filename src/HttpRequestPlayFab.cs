@@ -119,7 +119,7 @@ public class HttpRequestPlayFab : MonoBehaviour
     /// Starts a GET, or a POST when a form is given. Any request still pending is replaced, and its
     /// callback will not fire.
     /// </summary>
-    public void SendRequest(string url, float timeout, WWWForm form = null)
+    public void SendRequest(string url, float timeout = 60f, WWWForm form = null)
     {
         m_timeout = timeout;
         p_error = RequestError.NONE;

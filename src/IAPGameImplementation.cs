@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SelbeDor.Transaction.Metric;
-using SelbeDor.Transaction;
+using static SelbeDor.Transaction.Metric;
+using static SelbeDor.Transaction;
 
 public class IAPGameImplementation : MonoBehaviour
 {
@@ -71,11 +71,11 @@ public class IAPGameImplementation : MonoBehaviour
 		if(!restoring)
 		{
 			InApp.Purchased.LogEvent(product.ToString());
-			InapBought.LogTransaction(product.ToString(), product == IAPs.VIPAccount ? 2 : 1);
-			EstimatedRevenueSum.LogTransaction(product == IAPs.VIPAccount ? 2 : 1);
+			InapBought.LogTransaction(product.ToString(), product == IAPs.NoAds ? 2 : 1);
+			EstimatedRevenueSum.LogTransaction(product == IAPs.NoAds ? 2 : 1);
 		}
 		
-		if(product == IAPs.VIPAccount)
+		if(product == IAPs.NoAds)
 		{
 			VIP.SetAccountAsVIP();
 		}

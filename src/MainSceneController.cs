@@ -1,4 +1,4 @@
-using SelbeDor.Onboarding.FirstTimes;
+using static SelbeDor.Onboarding.FirstTimes;
 
 using JalvoVio;
 

@@ -4,6 +4,7 @@ using System.Text;
 
 using UnityEngine;
 using UnityEngine.UI;
+using JalvoVio;
 
 public class NewTrickUnlocker : MonoBehaviour
 {

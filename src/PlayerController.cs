@@ -103,7 +103,7 @@ public class PlayerController : MonoBehaviour, PlayerInputListener
     stateManager.Restart();
     moveManager.Restart();
 
-    animationController.Restart(isKingSoft: true);
+    animationController.Restart(shouldFireRunTrick: true);
   }
 
   public void OnContinue()
@@ -113,7 +113,7 @@ public class PlayerController : MonoBehaviour, PlayerInputListener
     transform.position = transform.position.ChangeX(actionObjectsController.GetNextBasket().transform.position.x);
     visualObjectTransform.SetTransform(transform);
     stateManager.Restart();
-    animationController.Restart(isKingSoft: false);
+    animationController.Restart(shouldFireRunTrick: false);
     actionObjectsController.SkipToNextEjector();
     stateManager.MoveNextState(PlayerCommand.StartRunning);
   }

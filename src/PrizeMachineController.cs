@@ -1,5 +1,5 @@
 using SelbeDor.MicroAnalytics;
-using SelbeDor.PlayerInfo;
+using static SelbeDor.PlayerInfo;
 
 
 using UnityEngine;

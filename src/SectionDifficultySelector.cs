@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CommonExtensions;
+using static CommonExtensions;
 
 public class SectionDifficultySelector {
 

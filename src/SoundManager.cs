@@ -75,6 +75,7 @@ public class SoundManager : Singleton<SoundManager>
 
     public void PlayGrund()
     {
+        player.PlaySound(SoundType.Grund);
     }
 
     public void PlayConfetti()

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine.UI;
 using UnityEngine;
-using SelbeDor.Transaction;
+using static SelbeDor.Transaction;
 using SelbeDor.MicroAnalytics;
 using EvteTix.Time;
 using EvteTix;

@@ -55,6 +55,7 @@ namespace PlayerDataClasses
         private AntiHackInt totalScore;
         private AntiHackInt recordScore;
         private AntiHackInt coinsCount;
+        private CharacterData[] charactersDataArray;
 
         public StoredData() : base()
         {
@@ -71,7 +72,8 @@ namespace PlayerDataClasses
                 switch (entry.Name)
                 {
                     case CHARACTERS_DATA:
-                        charactersData = (entry.Value as CharacterData[]).ToList();
+                        // Its elements are deserialized after this constructor: PreserveCompability copies them.
+                        charactersDataArray = entry.Value as CharacterData[];
                         break;
 
                     case UNLOCKED_DUNKS:
@@ -109,6 +111,8 @@ namespace PlayerDataClasses
 
         public void PreserveCompability()
         {
+            if (charactersDataArray != null)
+                charactersData = charactersDataArray.ToList();
             List<CharacterType> missedCharacters = Enum.GetValues(typeof(CharacterType)).Cast<CharacterType>()
                 .Where(characterEnum => !charactersData.Any(v => v.type == characterEnum)).ToList();
 

@@ -92,7 +92,7 @@ namespace SelbeDor
 			#region Intervals
 			class Intervals : AnalyticsLabelIntervals
 			{
-				public static int[] Buckets = { 0, 30, 100, 300, 500, 1000, 2000, 5000, 1000, 20000, 50000, 100000 };
+				public static int[] Buckets = { 0, 30, 100, 300, 500, 1000, 2000, 5000, 10000, 20000, 50000, 100000 };
 				public static void LogEvent(int value)
 				{
 					LogEvent(CategoryName, ActionName, Buckets, value, string.Empty);
@@ -103,7 +103,7 @@ namespace SelbeDor
 			#region Distribution
 			class Distribution : AnalyticsLabelDistribution
 			{
-				public static int[] Buckets = { 0, 30, 100, 300, 500, 1000, 2000, 5000, 1000, 20000, 50000, 100000 };
+				public static int[] Buckets = { 0, 30, 100, 300, 500, 1000, 2000, 5000, 10000, 20000, 50000, 100000 };
 				public static void LogEvent(int value)
 				{
 					LogEvent(CategoryName, ActionName, Buckets, value, string.Empty);

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Networking;
 using SelbeDor.Configs;
-using SimpleJSON;
+using CrossPromoSimpleJSON;
 
 namespace SelbeDor.MicroAnalytics
 {

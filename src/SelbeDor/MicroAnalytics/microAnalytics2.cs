@@ -1,6 +1,6 @@
 using System;
 using SelbeDor.Configs;
-using SimpleJSON;
+using CrossPromoSimpleJSON;
 using UnityEngine;
 
 namespace SelbeDor.MicroAnalytics

@@ -1,0 +1,3 @@
+public interface CharactersScrollItf : ScrollNavigation, ISelectedCharacter, RefreshableScroll
+{
+}

@@ -1,0 +1,11 @@
+namespace CrossPromoSimpleJSON {
+  public enum JSONNodeType {
+    Array,
+    Object,
+    String,
+    Number,
+    NullValue,
+    Boolean,
+    None
+  }
+}

@@ -1,0 +1,100 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	// Starts the game the way the launcher does (Host.Start with the launcher's builders), in a fresh temp data
+	// folder with a fixed seed, inside its own AssemblyLoadContext so every run has fresh statics.
+	public sealed class GameRun : IDisposable
+	{
+		private sealed class Context : AssemblyLoadContext
+		{
+			public Context() : base("game") { }
+
+			protected override Assembly Load(AssemblyName name)
+			{
+				string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
+				bool own = name.Name == "Game" || name.Name == "UnityEngine" || name.Name == "Launcher";
+				return own && File.Exists(path) ? LoadFromAssemblyPath(path) : null;
+			}
+		}
+
+		private readonly Context context = new Context();
+		private readonly StringWriter output = new StringWriter();
+		private readonly object host;
+		private int mark;
+
+		public string DataDir { get; }
+
+		public GameRun(string dataDir = null, int seed = 1, Action<GameRun> beforeStart = null)
+		{
+			DataDir = dataDir ?? Directory.CreateTempSubdirectory("game-test").FullName;
+			beforeStart?.Invoke(this);
+			host = Call(Type("Host"), "Start", DataDir, seed, output);
+		}
+
+		public Type Type(string fullName)
+		{
+			foreach (var name in new[] { "Game", "UnityEngine", "Launcher" })
+			{
+				var type = context.LoadFromAssemblyName(new AssemblyName(name)).GetType(fullName);
+				if (type != null) return type;
+			}
+			throw new ArgumentException("no type " + fullName);
+		}
+
+		public object Call(object target, string method, params object[] args)
+		{
+			var type = target as Type ?? target.GetType();
+			using (context.EnterContextualReflection())
+			{
+				try
+				{
+					return type.GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance)
+						.Invoke(target is Type ? null : target, args);
+				}
+				catch (TargetInvocationException e) { throw e.InnerException; }
+			}
+		}
+
+		public object Get(object target, string member)
+		{
+			var type = target as Type ?? target.GetType();
+			const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy;
+			object self = target is Type ? null : target;
+			var property = type.GetProperty(member, all);
+			return property != null ? property.GetValue(self) : type.GetField(member, all).GetValue(self);
+		}
+
+		public void Set(object target, string member, object value)
+		{
+			var type = target as Type ?? target.GetType();
+			const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance | BindingFlags.FlattenHierarchy;
+			object self = target is Type ? null : target;
+			var property = type.GetProperty(member, all);
+			if (property != null) property.SetValue(self, value); else type.GetField(member, all).SetValue(self, value);
+		}
+
+		/// <summary>Runs launcher commands; returns what the game printed meanwhile.</summary>
+		public string Do(params string[] commands)
+		{
+			foreach (var command in commands) Call(host, "Command", command);
+			string all = output.ToString();
+			string since = all.Substring(mark);
+			mark = all.Length;
+			return since;
+		}
+
+		public string Output => output.ToString();
+
+		public void Dispose()
+		{
+			try { Do("quit"); } catch (Exception) { }
+		}
+	}
+}
