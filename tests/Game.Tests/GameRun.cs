@@ -31,12 +31,15 @@ namespace Game.Tests
 
 		public string DataDir { get; }
 
-		public GameRun(string dataDir = null, int seed = 1, Action<GameRun> beforeStart = null)
+		/// <summary>Frames run as fast as they can unless realTime (wall-clock pace, for HTTP answers and DateTime timers).</summary>
+		public GameRun(string dataDir = null, int seed = 1, bool realTime = false)
 		{
 			DataDir = dataDir ?? Directory.CreateTempSubdirectory("game-test").FullName;
-			beforeStart?.Invoke(this);
 			host = Call(Type("Host"), "Start", DataDir, seed, output);
+			Set(host, "RealTime", realTime);
 		}
+
+		public object Host => host;
 
 		public Type Type(string fullName)
 		{
@@ -91,6 +94,16 @@ namespace Game.Tests
 		}
 
 		public string Output => output.ToString();
+
+		/// <summary>Runs frames until the game has printed text (since the last Do), at most maxSeconds of game time.</summary>
+		public string WaitFor(string text, float maxSeconds = 30)
+		{
+			string seen = "";
+			for (float t = 0; t < maxSeconds && !seen.Contains(text); t += 0.1f)
+				seen += Do("wait 0.1");
+			Assert.Contains(text, seen);
+			return seen;
+		}
 
 		public void Dispose()
 		{
