@@ -33,7 +33,11 @@ public class Host
         }
         var host = new Host();
         SceneManager.LoadScene(Scenes.DIRECTOR_SCENE);
-        host.Run(10);
+        host.Run(1);
+        // As Android does when the app starts (the game's session count and GAHelper's daily report start here).
+        EngineHost.SendApplicationPause(false);
+        EngineHost.SendApplicationFocus(true);
+        host.Run(9);
         return host;
     }
 

@@ -69,7 +69,7 @@ public class FullScreenCustomAdsManager : MonoBehaviour
             // Keeps between 74.6% and 100% of the width: a RatioFactor of 0 on a 9:16 portrait
             // screen keeps 0.746 of it, a factor of 1 on a 3:4 screen keeps all of it, and
             // Mathf.Lerp clamps factors outside that range.
-            float width = image.width * Mathf.Lerp(0.746f, 1, RatioFactor());
+            float width = image.width * Mathf.Lerp(0.746f, 1, CommonMethods.GetRatioFactor(false));
             float height = image.height;
 
             // Where CommonMethods.Is2_1Ratio holds, height is capped at 1.777777 times the cropped
@@ -102,7 +102,7 @@ public class FullScreenCustomAdsManager : MonoBehaviour
 
             CustomAdsManager.IsCustomAdShowing = true;
 
-            Debug.Log(RatioFactor() + " : " + Screen.width + " : " + Screen.height + " : " + width + " : " + height + " : " + startX + " : " + startY);
+            Debug.Log(CommonMethods.GetRatioFactor(false) + " : " + Screen.width + " : " + Screen.height + " : " + width + " : " + height + " : " + startX + " : " + startY);
             SelbeDor.MicroAnalytics.MicroAnalytics.LogEvent("CrossPlatformAds", "FullScreenAdsShow", customAdsManager.FullScreenAdsGameName + "-Show", 1f);
             GoogleAnalyticsV4.instance.LogEvent("CrossPlatformAds", "FullScreenAdsShow", customAdsManager.FullScreenAdsGameName + "-Show", 1);
             isImmageLoaded = true;

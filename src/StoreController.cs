@@ -121,5 +121,11 @@ public class StoreController : MonoBehaviour
 			youtubePanel.Hide();
 			iapPanel.Show();
 		}
+		else
+		{
+			iapPanel.Hide();
+			likePanel.Hide();
+			youtubePanel.Hide();
+		}
 	}
 }

@@ -19,16 +19,20 @@ static class GameSceneBuilder
     // FallVelocity; all x speeds are the game's 8 units/s. Trampolines on the floor have their top at 0.5, rims are
     // at 3, the ejector's top at 1; the first_jump animation (0.5 s) sets the ejector run-up of 4 units.
     const float Gravity = 20f, FallVelocity = -15f, RunSpeed = 8f, EjectorTop = 1f, TrampolineTop = 0.5f, Rim = 3f;
-    // Each section's action objects (prefab x from the ejector, y, trampoline size and type): a hop from a
-    // trampoline to the next lands where a tap at the top of the jump drops it, a basket stands 7.2 after the last
-    // trampoline. World x of section_1 (the first): ejector 16 (jump point 12), trampoline 23, basket 30.2.
+    // Each section's action objects (prefab x from the ejector, y, trampoline size and type). A trampoline stands
+    // where a tap at the top of the jump before it lands (measured hops: ejector to floor trampoline 7.2; from a
+    // floor trampoline 6.94 with a normal and 8.52 (to a box at 2) or 9.32 with a strong one; box to box 9.32); a
+    // basket stands 7 after the last trampoline. World x of section_1 (the first): ejector 16 (jump point 12),
+    // trampoline 23.2, basket 30.2.
     static readonly (SectionDifficulty difficulty, (AOT type, float x, float y, Size size, Jump jump)[] objects)[] Layouts = {
-        (SectionDifficulty.Easy_1, new[] { Ejector(), Tramp(7f, 0, Size.Medium), Basket(14.2f) }),
-        (SectionDifficulty.Easy_1, new[] { Ejector(), Tramp(7f, 0, Size.Big), Basket(14.2f) }),
-        (SectionDifficulty.Medium_1, new[] { Ejector(), Tramp(7f, 0, Size.Medium), Tramp(13.72f, 0, Size.Medium), Basket(20.92f) }),
-        (SectionDifficulty.Medium_1, new[] { Ejector(), Tramp(7f, 0, Size.Medium, Jump.Strong), Tramp(15.2f, 2f, Size.Small), Basket(22.4f) }),
-        (SectionDifficulty.Hard_1, new[] { Ejector(), Tramp(7f, 0, Size.Small), Tramp(13.72f, 0, Size.Small, Jump.Strong), Tramp(22.72f, 0, Size.Small), Basket(29.92f) }),
-        (SectionDifficulty.Hard_1, new[] { Ejector(), Tramp(7f, 0, Size.Small, Jump.Strong), Tramp(15.2f, 2f, Size.Small, Jump.Strong), Tramp(24.9f, 2f, Size.Small), Basket(32.1f) }),
+        (SectionDifficulty.Easy_1, new[] { Ejector(), Tramp(7.2f, 0, Size.Medium), Basket(14.2f) }),
+        (SectionDifficulty.Easy_1, new[] { Ejector(), Tramp(7.2f, 0, Size.Big), Basket(14.2f) }),
+        (SectionDifficulty.Medium_1, new[] { Ejector(), Tramp(7.2f, 0, Size.Medium), Tramp(14.14f, 0, Size.Medium), Basket(21.14f) }),
+        (SectionDifficulty.Medium_1, new[] { Ejector(), Tramp(7.2f, 0, Size.Medium, Jump.Strong), Tramp(15.72f, 2f, Size.Small), Basket(22.72f) }),
+        (SectionDifficulty.Hard_1, new[] { Ejector(), Tramp(7.2f, 0, Size.Small), Tramp(14.14f, 0, Size.Small, Jump.Strong),
+            Tramp(23.46f, 0, Size.Small), Basket(30.46f) }),
+        (SectionDifficulty.Hard_1, new[] { Ejector(), Tramp(7.2f, 0, Size.Small, Jump.Strong), Tramp(15.72f, 2f, Size.Small, Jump.Strong),
+            Tramp(25.04f, 2f, Size.Small), Basket(32.04f) }),
     };
     // Tutorial V1 triggers (world x in section_1): the top of the ejector jump over the trampoline, the dunk.
     const float TapOverTrampolineX = 20.8f, DunkX = 29.26f;
@@ -49,7 +53,7 @@ static class GameSceneBuilder
 
         var levels = Levels(r);
         var stadium = Stadium(r);
-        var cameraGo = Go("GameCamera", r, 4f, 3f);
+        var cameraGo = Go("GameCamera", r);
         cameraGo.transform.position = new Vector3(4f, 3f, -15f);
         B.Add<Camera>(cameraGo).orthographicSize = 6f;
         var floorGo = Go("FloorCollider", r, 0, -1f);
@@ -63,9 +67,7 @@ static class GameSceneBuilder
         Set(hud, "scoreText", B.Text("Score", hud.transform, "0"), "coinsText", B.Text("SessionCoins", hud.transform, "0"));
 
         var player = Player(r, out var input);
-        var tribuneFar = Tribune("TribuneFar", 0.4f, 2.5f, TribunePeopleManager.TribuneLocation.Far, levels, out var farRow);
-        var tribuneNear = Tribune("TribuneNear", 0.7f, 1.2f, TribunePeopleManager.TribuneLocation.Near, levels, out var nearRow);
-        var layers = Layers(r, tribuneFar, tribuneNear, farRow, nearRow);
+        var layers = Layers(r, out var tribuneFar, out var tribuneNear);
 
         var pauseCanvas = UiCanvas("PauseCanvas", r);
         var pauseScreen = Go("PauseScreen", pauseCanvas.transform);
@@ -304,11 +306,11 @@ static class GameSceneBuilder
     }
 
     // LayerManager over the background: two tribunes of fans, billboards and the floor, each a chain of nodes.
-    static LayerManager Layers(Transform r, TribuneController far, TribuneController near, LayerSpawner farRow, LayerSpawner nearRow)
+    static LayerManager Layers(Transform r, out TribuneController far, out TribuneController near)
     {
         var go = Go("Layers", r);
-        far.transform.SetParent(go.transform, false);
-        near.transform.SetParent(go.transform, false);
+        far = Tribune("TribuneFar", go.transform, 0.4f, 2.5f, TribunePeopleManager.TribuneLocation.Far, out var farRow);
+        near = Tribune("TribuneNear", go.transform, 0.7f, 1.2f, TribunePeopleManager.TribuneLocation.Near, out var nearRow);
         var billboards = Layer("Billboards", go.transform, 0.8f, new Vector2(0, 4f), "Billboard", node => {
             var b = B.Add<BillboardNode>(node);
             Set(b, "billboardBG", Art("BillboardBG", node.transform, 0, 0), "billboardAd", Art("BillboardAd", node.transform, 0, 0));
@@ -335,10 +337,10 @@ static class GameSceneBuilder
             "layerSelector", Set(B.Add<LayerSelector>(go), "layersNode", nodes));
     }
 
-    static TribuneController Tribune(string name, float parallax, float height, TribunePeopleManager.TribuneLocation location,
-        LevelDB levels, out LayerSpawner row)
+    static TribuneController Tribune(string name, Transform parent, float parallax, float height,
+        TribunePeopleManager.TribuneLocation location, out LayerSpawner row)
     {
-        var go = B.Go(name);
+        var go = Go(name, parent);
         var tribune = B.Add<TribuneController>(go);
         tribune.shadowCurve = AnimationCurve.Linear(0, 0.6f, 1, 1);
         tribune.mainTintColor = Color.white;

@@ -32,6 +32,7 @@ static class MainSceneBuilder
         var noAds = B.Add<NoAdsButton>(B.Button("NoAds", buttons.transform, null).gameObject);
         noAds.GetComponent<Button>().onClick.AddListener(noAds.OnNoAdsButtonClick);
         var loading = B.Go("Loading", ui);
+        B.Text("Spinner", loading.transform, "LOADING");
         loading.SetActive(false);
         B.Set(noAds, "loading", loading);
         // Android back on the menu leaves the game.

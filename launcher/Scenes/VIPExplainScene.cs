@@ -18,6 +18,7 @@ static class VIPExplainSceneBuilder
         var back = B.Button("Back", canvas.transform, controller.OnBackButtonClick);
         B.Set(B.Add<BackButtonSupport>(back.gameObject), "button", back);
         var loading = B.Go("Loading", canvas.transform);
+        B.Text("Spinner", loading.transform, "LOADING");
         loading.SetActive(false);
         B.Set(controller, "loading", loading);
         B.Set(controller, "ratioAdjuster", B.Set(B.Add<SceneRatioAdjuster>(root), "adjusters", new RatioAdjuster[0]));

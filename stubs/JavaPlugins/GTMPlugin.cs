@@ -1,4 +1,7 @@
 // Stands in for the Java class com.telrenex.gtm.GTMPlugin (Google Tag Manager remote config): the container is a JSON file of variable name -> value.
+// A value may instead be an object keyed by the data layer's current "expID" (a value that depends on the experiment,
+// read when asked): {"expKey": {"1": "1", "2": "2"}, "MascotPrices": {"": "100;200", "2": "50;100"}}.
+// The member "" answers when no member matches the expID; with neither, the variable is absent.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -62,7 +65,15 @@ namespace com.telrenex.gtm
 		public string GetString(string name)
 		{
 			JsonElement value;
-			if (!values.TryGetValue(name, out value) || value.ValueKind == JsonValueKind.Null)
+			if (!values.TryGetValue(name, out value))
+				return "";
+			if (value.ValueKind == JsonValueKind.Object)
+			{
+				JsonElement variants = value;
+				if (!variants.TryGetProperty(GetValueFromDataLayer("expID"), out value))
+					variants.TryGetProperty("", out value);
+			}
+			if (value.ValueKind == JsonValueKind.Undefined || value.ValueKind == JsonValueKind.Null)
 				return "";
 			return value.ValueKind == JsonValueKind.String ? value.GetString() : value.GetRawText();
 		}

@@ -19,7 +19,8 @@ namespace Game.Tests
 			protected override Assembly Load(AssemblyName name)
 			{
 				string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
-				bool own = name.Name == "Game" || name.Name == "UnityEngine" || name.Name == "Launcher";
+				// BinaryFormatter too: its type cache would otherwise hand out another run's StoredData.
+				bool own = name.Name == "Game" || name.Name == "UnityEngine" || name.Name == "Launcher" || name.Name == "System.Runtime.Serialization.Formatters";
 				return own && File.Exists(path) ? LoadFromAssemblyPath(path) : null;
 			}
 		}

@@ -1,0 +1,145 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Jobs 8, 9, 16-19 from the main menu: trick unlock timer, video gift, options, VIP, leaderboards, back button.
+	public class MenuTests
+	{
+		// Starts on a data folder whose container has TimesToDunkUnlock = times (when given), after an earlier start
+		// on it that bought VIP with billing set to paid (when vip) and set PlayerPrefsAdapter values.
+		static GameRun Start(string times = null, bool vip = false, params (string name, object value)[] prefs)
+		{
+			string dir = Directory.CreateTempSubdirectory("game-test").FullName;
+			if (times != null)
+				File.WriteAllText(Path.Combine(dir, "gtm_container.json"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "gtm_container.json"))
+					.Replace("\"1;5;15;30;60\"", "\"" + times + "\""));
+			if (vip || prefs.Length > 0)
+				using (var first = new GameRun(dir))
+				{
+					if (vip)
+						Pay(first).Do("click NoAds", "wait 0.5");
+					foreach (var (name, value) in prefs)
+						first.Set(first.Type("PlayerPrefsAdapter"), name, value);
+				}
+			return new GameRun(dir);
+		}
+
+		static object Prefs(GameRun run, string name) => run.Get(run.Type("PlayerPrefsAdapter"), name);
+
+		static bool Vip(GameRun run) => (bool)run.Get(run.Type("VIP"), "IsVIPAccount");
+
+		static GameRun Pay(GameRun run)
+		{
+			run.Set(run.Get(run.Type("AndroidInAppPurchaseManager"), "Instance"), "PaymentResponder", (Func<string, bool>)(sku => true));
+			return run;
+		}
+
+		[Fact]
+		public void ClaimUnlocksTheNextDunkSavesItAndSchedulesItsNotification()
+		{
+			using var run = Start();
+			Assert.Contains("text NextDunk: TOMAHAWK", run.Do("screen"));
+			string shown = run.Do("click Claim", "screen");
+			Assert.Contains("text UnlockedDunk: TOMAHAWK", shown);
+			Assert.Contains("Sound Confetti", shown);
+			Assert.Contains("text UnlockedDunks: 4/8", run.Do("wait 3", "screen"));
+			Assert.Equal("Backflip", Prefs(run, "NotificationDunk"));
+			Assert.InRange(((DateTime)Prefs(run, "LastTrickUnlockTime") - DateTime.UtcNow).TotalSeconds, -10, 0);
+			run.Dispose();
+			using var again = new GameRun(run.DataDir);
+			string screen = again.Do("screen");
+			Assert.True(screen.Contains("text UnlockedDunks: 4/8"), again.Output);
+			Assert.Matches("TimeToNextDunk: 0:04:5", screen);
+			Assert.Matches("Notification scheduled #1 in 86400 s: .*Backflip", again.Do("pause"));
+		}
+
+		[Theory]
+		[InlineData("2;10", 0, "0:01:5")]
+		[InlineData("2;10", 1, "0:09:5")]
+		[InlineData("2;10", 3, "0:09:5")]
+		[InlineData("x;10", 1, "0:04:5")]
+		public void NextDunkWaitFollowsTheUnlockedCountInTheRemoteListElseTheOwnOne(string times, int claims, string wait)
+		{
+			using var run = Start(times, false, claims == 0 ? new[] { ("LastTrickUnlockTime", (object)DateTime.UtcNow) } : new (string, object)[0]);
+			for (int i = 0; i < claims; i++)
+			{
+				run.Do("click Claim");
+				if (i < claims - 1)
+					run.Set(run.Type("PlayerPrefsAdapter"), "LastTrickUnlockTime", DateTime.MinValue);
+				run.Do("wait 1");
+			}
+			Assert.Contains("TimeToNextDunk: " + wait, run.Do("screen"));
+		}
+
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void PastHalfTheWaitTheVideoSkipClaimsAfterTheAdOrAtOnceForVip(bool vip)
+		{
+			using var run = Start(null, vip, ("LastTrickUnlockTime", DateTime.UtcNow.AddSeconds(-40)));
+			Assert.Contains("buttons: Start, Store, Options, VIP, Leaderboards, NoAds, SkipVideo", run.Do("screen"));
+			string shown = run.Do("click SkipVideo", "wait 3", "screen");
+			Assert.Equal(!vip, shown.Contains("Ad rewarded shown"));
+			Assert.Contains("text UnlockedDunks: 4/8", shown);
+		}
+
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void BuyingVipGoesToBillingAndOnlyAPaidAnswerMakesVip(bool paid)
+		{
+			using var run = Start();
+			if (paid)
+				Pay(run);
+			string shown = run.Do("click VIP", "click BuyVIP", "wait 0.5", "screen");
+			Assert.Contains(paid ? "Purchase com.telrenex.mascotdunks.noads: Purchase successful." : "Purchase com.telrenex.mascotdunks.noads: User canceled.", shown);
+			Assert.DoesNotContain("LOADING", shown);
+			Assert.Equal(!paid, shown.Contains("buttons: BuyVIP, Back"));
+			run.Dispose();
+			using var again = new GameRun(run.DataDir);
+			Assert.Equal(paid, Vip(again));
+			Assert.Contains(paid ? "buttons: Back" : "buttons: BuyVIP, Back", again.Do("click VIP", "screen"));
+			Assert.Equal(paid ? 50 : 100, again.Call(Activator.CreateInstance(again.Type("NextDrawInfo")), "GetCurrentMascotPrice"));
+		}
+
+		[Fact]
+		public void OptionsToggleSavedSoundAtOnceRateOpensTheStoreAndBackReturns()
+		{
+			using var run = Start();
+			Assert.Contains("buttons: SFX, Rate, Back", run.Do("click Options", "screen"));
+			Assert.Contains("text SFXOff: SFX OFF", run.Do("click SFX", "screen"));
+			Assert.Equal(false, Prefs(run, "SFX"));
+			Assert.Contains("OpenURL market://details?id=com.example.mascotdunks", run.Do("click Rate"));
+			Assert.Contains("buttons: Start, Store, Options, VIP, Leaderboards, NoAds, Claim", run.Do("click Back", "screen"));
+			Assert.DoesNotContain("Sound Confetti", run.Do("click Claim"));
+		}
+
+		[Fact]
+		public void LeaderboardsButtonShowsTheBoardOrLogsInFirst()
+		{
+			using var run = Start();
+			string shown = run.Do("click Leaderboards");
+			Assert.Contains("Social: leaderboard UI shown", shown);
+			Assert.Contains("GA Onboarding / FirstTimes / LeaderboardsVisited / 1", shown);
+			run.Set(run.Type("UnityEngine.SocialPlatforms.Local"), "user", Activator.CreateInstance(run.Type("UnityEngine.SocialPlatforms.LocalUser"), true));
+			shown = run.Do("click Leaderboards");
+			Assert.Contains("RankingCloud: login succeeded", shown);
+			Assert.DoesNotContain("leaderboard UI", shown);
+			Assert.Equal(2, Prefs(run, "LeaderboardVisitedTimes"));
+		}
+
+		[Fact]
+		public void BackClosesTheOverlaysThenQuitsAfterFlushingNotificationsAndAnalytics()
+		{
+			using var run = Pay(Start());
+			run.Do("click NoAds", "wait 0.5"); // logs a purchase event to analytics
+			Assert.DoesNotContain("OptionsScene", run.Do("click Options", "back", "screen"));
+			Assert.DoesNotContain("VIPExplainScene", run.Do("click VIP", "back", "screen"));
+			Assert.Contains("Notification scheduled #1", run.Do("back"));
+			Assert.True((bool)run.Get(run.Host, "Quit"));
+			Assert.NotEmpty(Directory.GetFiles(Path.Combine(run.DataDir, "MicroNative")));
+		}
+	}
+}
