@@ -81,6 +81,8 @@ public class CustomAdsManager : MonoBehaviour
 
             if (fullScreenCustomAdsManager != null && gameIsSelected)
                 fullScreenCustomAdsManager.LoadFullScreenAds();
+            else
+                playFabSceneManager.LoadGameSceneInNextFrame();
         }
         else
         {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -50,9 +51,96 @@ namespace Game.Tests
 			run.Dispose();
 			using var again = new GameRun(run.DataDir);
 			string screen = again.Do("screen");
-			Assert.True(screen.Contains("text UnlockedDunks: 4/8"), again.Output);
+			Assert.Contains("text UnlockedDunks: 4/8", screen);
 			Assert.Matches("TimeToNextDunk: 0:04:5", screen);
 			Assert.Matches("Notification scheduled #1 in 86400 s: .*Backflip", again.Do("pause"));
+		}
+
+		// A first run (seed 1: tutorial V3) through its three slides to a crash without a tap: no continue while
+		// the tutorial runs, so the main menu comes back.
+		static string RunToCrash(GameRun run, params string[] taps) =>
+			run.Do("click Start", "wait 1.1", "click TutorialNext", "wait 1.1", "click TutorialNext", "wait 1.1", "click TutorialNext") + run.Do(taps) + run.Do("wait 6", "screen");
+
+		[Fact]
+		public void VideoGiftAfterARunAddsCoinsForTheWatchedAdAndSavesThem()
+		{
+			using var run = Start(null, false, ("LastTrickUnlockTime", DateTime.UtcNow));
+			string menu = RunToCrash(run);
+			Assert.Contains("buttons: Start, Store, Options, VIP, Leaderboards, NoAds, Gift", menu);
+			Assert.Contains("text GiftCoins: 50", menu);
+			string shown = run.Do("click Gift", "wait 3", "screen");
+			Assert.Contains("Ad rewarded shown", shown);
+			Assert.Contains("text Coins: 50", shown);
+			Assert.Contains("buttons: Start, Store, Options, VIP, Leaderboards, NoAds\n", shown);
+			Assert.Equal(1, Prefs(run, "VideoGiftCollectedTimes"));
+			run.Dispose();
+			using var again = new GameRun(run.DataDir);
+			Assert.Contains("text Coins: 50", again.Do("screen"));
+		}
+
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void BuyingVipGoesToBillingAndOnlyAPaidAnswerMakesVip(bool paid)
+		{
+			using var run = Start();
+			if (paid)
+				Pay(run);
+			string shown = run.Do("click VIP", "click BuyVIP", "wait 0.5", "screen");
+			Assert.Contains(paid ? "Purchase com.telrenex.mascotdunks.noads: Purchase successful." : "Purchase com.telrenex.mascotdunks.noads: User canceled.", shown);
+			Assert.DoesNotContain("LOADING", shown);
+			Assert.Equal(!paid, shown.Contains("buttons: BuyVIP, Back"));
+			run.Dispose();
+			using var again = new GameRun(run.DataDir);
+			Assert.Equal(paid, Vip(again));
+			Assert.Contains(paid ? "buttons: Back" : "buttons: BuyVIP, Back", again.Do("click VIP", "screen"));
+			Assert.Equal(paid ? 50 : 100, again.Call(Activator.CreateInstance(again.Type("NextDrawInfo")), "GetCurrentMascotPrice"));
+			again.Call(again.Type("UnityEngine.PlayerPrefs"), "SetString", "_adsFreeTime", "0");
+			again.Do("click Back");
+			Assert.Equal(!paid, RunToCrash(again).Contains("Ad interstitial shown"));
+		}
+
+		[Fact]
+		public void OptionsToggleSavedSoundAtOnceRateOpensTheStoreAndBackReturns()
+		{
+			using var run = Start();
+			Assert.Contains("buttons: SFX, Rate, Back", run.Do("click Options", "screen"));
+			Assert.Contains("text SFXOff: SFX OFF", run.Do("click SFX", "screen"));
+			Assert.Equal(false, Prefs(run, "SFX"));
+			Assert.Contains("OpenURL market://details?id=com.example.mascotdunks", run.Do("click Rate"));
+			Assert.Contains("buttons: Start, Store, Options, VIP, Leaderboards, NoAds, Claim", run.Do("click Back", "screen"));
+			Assert.DoesNotContain("Sound Confetti", run.Do("click Claim"));
+		}
+
+		[Fact]
+		public void LeaderboardsButtonShowsTheBoardOrLogsInFirst()
+		{
+			using var run = Start();
+			string shown = run.Do("click Leaderboards");
+			Assert.Contains("Social: leaderboard UI shown", shown);
+			Assert.Contains("GA Onboarding / FirstTimes / LeaderboardsVisited / 1", shown);
+			run.Set(run.Type("UnityEngine.SocialPlatforms.Local"), "user", Activator.CreateInstance(run.Type("UnityEngine.SocialPlatforms.LocalUser"), true));
+			shown = run.Do("click Leaderboards");
+			Assert.Contains("RankingCloud: login succeeded", shown);
+			Assert.DoesNotContain("leaderboard UI", shown);
+			Assert.Equal(2, Prefs(run, "LeaderboardVisitedTimes"));
+			// Four dunks (three unlocked): each dunk's achievement is reported once.
+			string played = RunToCrash(run, "wait 2.5", "tap", "wait 1.3", "tap", "wait 2.7", "tap", "wait 1.3", "tap", "wait 2.7", "tap", "wait 1.3", "tap", "wait 2.7", "tap", "wait 1.3", "tap");
+			Assert.Contains("ContinueScore: 4", played);
+			foreach (var dunk in new[] { "WINDMILL", "STAR", "TWINE" })
+				Assert.Single(Regex.Matches(played, "Social: achievement " + dunk + " progress 100"));
+		}
+
+		[Fact]
+		public void BackClosesTheOverlaysThenQuitsAfterFlushingNotificationsAndAnalytics()
+		{
+			using var run = Pay(Start());
+			run.Do("click NoAds", "wait 0.5"); // logs a purchase event to analytics
+			Assert.DoesNotContain("OptionsScene", run.Do("click Options", "back", "screen"));
+			Assert.DoesNotContain("VIPExplainScene", run.Do("click VIP", "back", "screen"));
+			Assert.Contains("Notification scheduled #1", run.Do("back"));
+			Assert.True((bool)run.Get(run.Host, "Quit"));
+			Assert.NotEmpty(Directory.GetFiles(Path.Combine(run.DataDir, "MicroNative")));
 		}
 
 		[Theory]
@@ -86,60 +174,18 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData(false)]
-		[InlineData(true)]
-		public void BuyingVipGoesToBillingAndOnlyAPaidAnswerMakesVip(bool paid)
+		[InlineData(10, true)]
+		[InlineData(1, false)]
+		public void VipGetsTheVideoGiftWithoutAnAdOnlyAfterTheCooldown(int minutesSinceLastGift, bool offered)
 		{
-			using var run = Start();
-			if (paid)
-				Pay(run);
-			string shown = run.Do("click VIP", "click BuyVIP", "wait 0.5", "screen");
-			Assert.Contains(paid ? "Purchase com.telrenex.mascotdunks.noads: Purchase successful." : "Purchase com.telrenex.mascotdunks.noads: User canceled.", shown);
-			Assert.DoesNotContain("LOADING", shown);
-			Assert.Equal(!paid, shown.Contains("buttons: BuyVIP, Back"));
-			run.Dispose();
-			using var again = new GameRun(run.DataDir);
-			Assert.Equal(paid, Vip(again));
-			Assert.Contains(paid ? "buttons: Back" : "buttons: BuyVIP, Back", again.Do("click VIP", "screen"));
-			Assert.Equal(paid ? 50 : 100, again.Call(Activator.CreateInstance(again.Type("NextDrawInfo")), "GetCurrentMascotPrice"));
-		}
-
-		[Fact]
-		public void OptionsToggleSavedSoundAtOnceRateOpensTheStoreAndBackReturns()
-		{
-			using var run = Start();
-			Assert.Contains("buttons: SFX, Rate, Back", run.Do("click Options", "screen"));
-			Assert.Contains("text SFXOff: SFX OFF", run.Do("click SFX", "screen"));
-			Assert.Equal(false, Prefs(run, "SFX"));
-			Assert.Contains("OpenURL market://details?id=com.example.mascotdunks", run.Do("click Rate"));
-			Assert.Contains("buttons: Start, Store, Options, VIP, Leaderboards, NoAds, Claim", run.Do("click Back", "screen"));
-			Assert.DoesNotContain("Sound Confetti", run.Do("click Claim"));
-		}
-
-		[Fact]
-		public void LeaderboardsButtonShowsTheBoardOrLogsInFirst()
-		{
-			using var run = Start();
-			string shown = run.Do("click Leaderboards");
-			Assert.Contains("Social: leaderboard UI shown", shown);
-			Assert.Contains("GA Onboarding / FirstTimes / LeaderboardsVisited / 1", shown);
-			run.Set(run.Type("UnityEngine.SocialPlatforms.Local"), "user", Activator.CreateInstance(run.Type("UnityEngine.SocialPlatforms.LocalUser"), true));
-			shown = run.Do("click Leaderboards");
-			Assert.Contains("RankingCloud: login succeeded", shown);
-			Assert.DoesNotContain("leaderboard UI", shown);
-			Assert.Equal(2, Prefs(run, "LeaderboardVisitedTimes"));
-		}
-
-		[Fact]
-		public void BackClosesTheOverlaysThenQuitsAfterFlushingNotificationsAndAnalytics()
-		{
-			using var run = Pay(Start());
-			run.Do("click NoAds", "wait 0.5"); // logs a purchase event to analytics
-			Assert.DoesNotContain("OptionsScene", run.Do("click Options", "back", "screen"));
-			Assert.DoesNotContain("VIPExplainScene", run.Do("click VIP", "back", "screen"));
-			Assert.Contains("Notification scheduled #1", run.Do("back"));
-			Assert.True((bool)run.Get(run.Host, "Quit"));
-			Assert.NotEmpty(Directory.GetFiles(Path.Combine(run.DataDir, "MicroNative")));
+			using var run = Start(null, true, ("LastTrickUnlockTime", DateTime.UtcNow), ("VideoGiftCollectedTime", DateTime.UtcNow.AddMinutes(-minutesSinceLastGift)));
+			Assert.Equal(offered, RunToCrash(run).Contains("NoAds, Gift"));
+			if (offered)
+			{
+				string shown = run.Do("click Gift", "wait 3", "screen");
+				Assert.DoesNotContain("Ad rewarded shown", shown);
+				Assert.Contains("text Coins: 50", shown);
+			}
 		}
 	}
 }

@@ -192,7 +192,8 @@ namespace Game.Tests
 			string dir = NewDir();
 			const string experiment = """
 				{"expKey": {"A": "A", "B": "B"}, "ExperimentWeights": "A-0;B-5", "MascotPrices": {"": "100;200;300;400;500;600", "B": "10;20;30;40;50;60"},
-				 "MascotsOrder": {"B": "Bull;Lion;Coyote"}, "TimesToDunkUnlock": {"B": "2;4"}}
+				 "MascotsOrder": {"B": "Bull;Lion;Coyote"}, "TimesToDunkUnlock": {"B": "2;4"}, "ProgressionDifficultyRanges": {"B": "Hard_2-0-100000"},
+				 "SectionsDifficulty": {"B": "Hard_3:1"}}
 				""";
 			using (var run = Start(dir, null, experiment, realTime: false))
 			{
@@ -201,6 +202,10 @@ namespace Game.Tests
 				var order = (IEnumerable)run.Call(Instance(run, "CharactersInfoDB"), "GetCharactersOrderInStore");
 				Assert.Equal("Bull Lion Coyote", string.Join(" ", order.Cast<object>()));
 				Assert.Equal(new List<float> { 2, 4 }, run.Get(Find(run, "NewTrickUnlocker"), "nextTrickUnlockTime"));
+				object sections = Find(run, "SectionSelector");
+				Assert.Equal("Hard_2", string.Join(" ", ((IEnumerable)run.Call(run.Get(sections, "progressionController"), "GetAvailableDifficultiesAtScore", 50)).Cast<object>()));
+				var section1 = ((IEnumerable)run.Get(sections, "sectionsDifficultyInfo")).Cast<object>().First(i => run.Get(i, "sectionName").ToString() == "section_1");
+				Assert.Equal("Hard_3", run.Get(section1, "difficulty").ToString());
 			}
 			using (var run = new GameRun(dir))
 			{

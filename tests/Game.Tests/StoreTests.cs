@@ -25,6 +25,29 @@ namespace Game.Tests
 		static int Color(GameRun run, string mascot, string part) =>
 			(int)run.Call(Data(run), "GetCharacterColorIndex", Mascot(run, mascot), Enum.Parse(run.Type("CharacterColors"), part));
 		static void Coins(GameRun run, int coins) => run.Call(Data(run), "SetCoinsCount", coins);
+		static object Find(GameRun run, string type) =>
+			run.Type("UnityEngine.Object").GetMethod("FindObjectOfType").MakeGenericMethod(run.Type(type)).Invoke(null, null);
+		static string Names(object list) => string.Join(";", ((IEnumerable)list).Cast<object>());
+		static int Price(GameRun run) => (int)run.Call(Activator.CreateInstance(run.Type("NextDrawInfo")), "GetCurrentMascotPrice");
+		static object V3(GameRun run, object v) => Activator.CreateInstance(run.Type("UnityEngine.Vector3"), run.Get(v, "x"), run.Get(v, "y"), 0f);
+
+		// Plays on until the next dunk: taps when the trampoline or basket ahead will be hit.
+		static void Dunk(GameRun run)
+		{
+			var player = Find(run, "PlayerController");
+			object states = run.Get(player, "stateManager"), objects = run.Get(player, "actionObjectsController"), move = run.Get(player, "moveManager");
+			for (int i = 0; i < 1200; i++)
+			{
+				string state = run.Call(states, "GetCurrentState").ToString();
+				if (state == "DunkFinish") { run.Do("wait 1"); return; }
+				bool air = state == "JumpUp" || state == "JumpLoop";
+				bool hit = (air || state == "DunkStart") && (bool)run.Call(run.Call(objects, air ? "GetTrampoline" : "GetBasket"), "WillHitActionObject",
+					V3(run, air ? run.Get(run.Get(player, "transform"), "position") : run.Call(run.Get(player, "animationController"), "GetBallBonePosition")),
+					V3(run, run.Call(move, "GetFallVelocity")));
+				run.Do(hit ? "tap" : "wait 0.0167");
+			}
+			throw new Exception("no dunk");
+		}
 
 		[Fact]
 		public void StoreShowsTheMascotsAndTheChosenUnlockedOneIsUsedInTheNextRun()
@@ -41,9 +64,7 @@ namespace Game.Tests
 			Assert.Contains("text Mascot: COYOTE", run.Do("wait 0.5", "screen"));
 			Assert.Equal("Coyote", Prefs(run, "SelectedCharacter").ToString());
 			Assert.Contains("scenes: GameDirectorScene, GameScene, MainScene", run.Do("click Choose", "wait 1", "screen"));
-			var skinType = run.Type("PlayerCharacterSkin");
-			var skin = run.Type("UnityEngine.Object").GetMethod("FindObjectOfType").MakeGenericMethod(skinType).Invoke(null, null);
-			Assert.Equal("Coyote", run.Get(skin, "character").ToString());
+			Assert.Equal("Coyote", run.Get(Find(run, "PlayerCharacterSkin"), "character").ToString());
 		}
 
 		[Fact]
@@ -127,18 +148,17 @@ namespace Game.Tests
 			Coins(run, 150);
 			string store = run.Do("click Store", "wait 1", "screen");
 			Assert.Contains("text DrawCoins: 150/100", store);
-			Assert.Contains("Draw", store);
+			Assert.Contains(", Draw, ", store);
 			Assert.Contains("scenes: GameDirectorScene, GameScene, PrizeMachineScene", run.Do("click Draw", "wait 1", "screen"));
 			Assert.Equal(50, run.Call(Data(run), "GetCoinsCount"));
 			run.WaitFor("Sound UnlockMascot", 10);
 			Assert.Contains("scenes: GameDirectorScene, GameScene, StoreScene", run.Do("wait 0.5", "screen"));
 			var won = Prizes.Single(p => Unlocked(run, p));
 			Assert.Equal(won, Prefs(run, "SelectedCharacter").ToString());
-			Assert.Contains("text Mascot: " + won.ToUpperInvariant(), run.Do("screen"));
-			Assert.Contains("text DrawCoins: 50/200", run.Do("screen"));
+			string store2 = run.Do("screen");
+			Assert.Contains("text Mascot: " + won.ToUpperInvariant(), store2);
+			Assert.Contains("text DrawCoins: 50/200", store2);
 		}
-		static string Names(object list) => string.Join(";", ((IEnumerable)list).Cast<object>());
-		static int Price(GameRun run) => (int)run.Call(Activator.CreateInstance(run.Type("NextDrawInfo")), "GetCurrentMascotPrice");
 
 		[Fact]
 		public void StoreOrderHidesDunkMascotsUntilThePrizePoolIsUnlockedAndTheMachineOnlyDrawsLockedPrizes()
@@ -173,9 +193,9 @@ namespace Game.Tests
 				.Replace("100;200;300;400;500;600", "50;70;90"));
 			using var run = new GameRun(dataDir: dir);
 			Assert.Equal(50, Price(run));
-			Unlock(run, "Bull", "Orange");
-			Assert.Equal(90, Price(run));
-			Unlock(run, "Coyote", "Puppy", "Grizzly");
+			Unlock(run, "Bull", "Grizzly");
+			Assert.Equal(70, Price(run));
+			Unlock(run, "Orange", "Coyote", "Puppy");
 			Assert.Equal(90, Price(run));
 			run.Set(run.Get(run.Type("AndroidInAppPurchaseManager"), "Instance"), "PaymentResponder", (Func<string, bool>)(sku => true));
 			run.Call(run.Call(run.Type("IAPManager"), "GetInstance"), "BuyProduct", Enum.Parse(run.Type("IAPs"), "NoAds"));
@@ -185,22 +205,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void DunkMascotsAreOfferedOnlyOnceThePrizePoolIsUnlockedAndLikeMascotsNeverBlockAllUnlocked()
+		public void DunksCountTowardsTheDunkMascotOnlyWhileThePrizePoolIsUnlockedAndItIsLocked()
 		{
 			using var run = new GameRun();
+			run.Call(Data(run), "SetRecordScore", 5); // past the tutorial
 			var db = Db(run, "CharactersInfoDB");
 			Assert.Equal((30, 0), ((int)run.Call(db, "GetCharacterPriceInDunksFor", Mascot(run, "LordOfGravity")), (int)run.Call(db, "GetCharacterPriceInDunksFor", Mascot(run, "Bull"))));
-			Assert.False((bool)run.Call(db, "IsCharacterAvailable", Mascot(run, "LordOfGravity")));
-			Assert.DoesNotContain("ScrollToNew", run.Do("click Store", "wait 1", "screen"));
+			run.Do("click Start");
+			Dunk(run);
+			Assert.Equal(0, Prefs(run, "DunksCountForCharactersUnlocking"));
 			Unlock(run, Prizes);
-			Assert.True((bool)run.Call(db, "IsCharacterAvailable", Mascot(run, "LordOfGravity")));
-			Assert.False((bool)run.Call(db, "AreAllCharactersUnlocked"));
-			string offer = run.Do("click Back", "wait 1", "click Store", "wait 1", "screen");
-			Assert.Contains("ScrollToNew", offer);
-			Assert.DoesNotContain("Draw", offer);
+			Dunk(run);
+			Assert.Equal(1, Prefs(run, "DunksCountForCharactersUnlocking"));
+			// Once it is unlocked all are (the like and YouTube mascots aside): counting stops.
 			Unlock(run, "LordOfGravity");
-			Assert.True((bool)run.Call(db, "AreAllCharactersUnlocked"));
-			Assert.False(Unlocked(run, "Orange") || Unlocked(run, "Youtuber"));
+			Dunk(run);
+			Assert.Equal(1, Prefs(run, "DunksCountForCharactersUnlocking"));
 		}
 
 		[Fact]
@@ -216,36 +236,6 @@ namespace Game.Tests
 			run.Do("click Body", "click Wear1");
 			// Human skin tones: 3 colours; wear: 4.
 			Assert.Equal((0, 0), (Color(run, "Youtuber", "BodyColor"), Color(run, "Youtuber", "Wear1Color")));
-		}
-		[Fact]
-		public void ProbeH9()
-		{
-			using var run = new GameRun();
-			run.Call(Data(run), "SetRecordScore", 5);
-			Unlock(run, Prizes);
-			var player = run.Type("UnityEngine.Object").GetMethod("FindObjectOfType").MakeGenericMethod(run.Type("PlayerController")).Invoke(null, null);
-			var sm = run.Get(player, "stateManager");
-			var aoc = run.Get(player, "actionObjectsController");
-			var mm = run.Get(player, "moveManager");
-			var log = new System.Text.StringBuilder();
-			log.Append(run.Do("click Start"));
-			string last = "";
-			for (int i = 0; i < 900; i++)
-			{
-				string st = run.Call(sm, "GetCurrentState").ToString();
-				if (st != last) { log.AppendLine("STATE " + i + " " + st); last = st; if (st == "DunkStart") log.Append(run.Do("tap")); }
-				if (st == "JumpUp" || st == "JumpLoop")
-				{
-					var tr = run.Call(aoc, "GetTrampoline");
-					var pos = run.Get(run.Get(player, "transform"), "position");
-					var v = run.Call(mm, "GetFallVelocity");
-					var v3 = Activator.CreateInstance(run.Type("UnityEngine.Vector3"), run.Get(v, "x"), run.Get(v, "y"), 0f);
-					if ((bool)run.Call(tr, "WillHitActionObject", pos, v3)) log.Append("TAP ").Append(run.Do("tap"));
-				}
-				log.Append(run.Do("wait 0.0167"));
-			}
-			log.AppendLine("DUNKS " + Prefs(run, "DunksCountForCharactersUnlocking"));
-			System.IO.File.WriteAllText("/tmp/h9probe.txt", log.ToString());
 		}
 	}
 }
