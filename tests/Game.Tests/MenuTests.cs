@@ -113,7 +113,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void LeaderboardsButtonShowsTheBoardOrLogsInFirst()
+		public void LeaderboardsButtonShowsTheBoardOrLogsInAndEachDunkUnlocksItsAchievementOnce()
 		{
 			using var run = Start();
 			string shown = run.Do("click Leaderboards");
@@ -143,12 +143,14 @@ namespace Game.Tests
 			Assert.NotEmpty(Directory.GetFiles(Path.Combine(run.DataDir, "MicroNative")));
 		}
 
+		// The rules these jobs rest on.
 		[Theory]
-		[InlineData("2;10", 0, "0:01:5")]
-		[InlineData("2;10", 1, "0:09:5")]
-		[InlineData("2;10", 3, "0:09:5")]
-		[InlineData("x;10", 1, "0:04:5")]
-		public void NextDunkWaitFollowsTheUnlockedCountInTheRemoteListElseTheOwnOne(string times, int claims, string wait)
+		[InlineData("2;10", 0, "TimeToNextDunk: 0:01:5")]
+		[InlineData("2;10", 1, "TimeToNextDunk: 0:09:5")]
+		[InlineData("2;10", 3, "TimeToNextDunk: 0:09:5")]
+		[InlineData("x;10", 1, "TimeToNextDunk: 0:04:5")]
+		[InlineData("2;10", 5, "Soon: NEW DUNKS SOON")]
+		public void NextDunkWaitFollowsTheUnlockedCountInTheRemoteListElseTheOwnOneUntilAllAreUnlocked(string times, int claims, string wait)
 		{
 			using var run = Start(times, false, claims == 0 ? new[] { ("LastTrickUnlockTime", (object)DateTime.UtcNow) } : new (string, object)[0]);
 			for (int i = 0; i < claims; i++)
@@ -158,7 +160,7 @@ namespace Game.Tests
 					run.Set(run.Type("PlayerPrefsAdapter"), "LastTrickUnlockTime", DateTime.MinValue);
 				run.Do("wait 1");
 			}
-			Assert.Contains("TimeToNextDunk: " + wait, run.Do("screen"));
+			Assert.Contains(wait, run.Do("screen"));
 		}
 
 		[Theory]
