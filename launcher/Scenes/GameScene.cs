@@ -1,6 +1,6 @@
 // GameScene: the court the runs are played on (always loaded under the menus). GameSceneManager, GameplayManager
 // and everything its Init wires: player, input, sections of ejector/trampoline/basket, camera, background layers
-// and tribunes, coins, dunk messages, HUD, tutorials, pause screen. Timing: /work/coord/notes-H8-gameplay.md.
+// and tribunes, coins, dunk messages, HUD, tutorials, pause screen.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -84,7 +84,7 @@ static class GameSceneBuilder
             "playerController", player,
             "playerInput", input,
             "layerManager", layers,
-            "levelSpawner", Sections(r, levels, stadium),
+            "levelSpawner", Sections(r, stadium),
             "cameraController", cameraController,
             "continueManager", Set(B.Add<ContinueManager>(Go("ContinueManager", r)), "cooldownIfVIP", 5f),
             "dunkTimeScaleController", Set(B.Add<DunkTimeScaleController>(Go("DunkTimeScaleController", r)),
@@ -168,7 +168,7 @@ static class GameSceneBuilder
 
     // ---- sections and their action objects ----
 
-    static SectionsSpawner Sections(Transform r, LevelDB levels, StadiumCustomizer stadium)
+    static SectionsSpawner Sections(Transform r, StadiumCustomizer stadium)
     {
         var prefabs = new List<Section>();
         for (int n = 0; n < Layouts.Length; n++)

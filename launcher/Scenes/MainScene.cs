@@ -2,7 +2,6 @@
 // unlock timer and the video gift.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,13 +9,8 @@ static class MainSceneBuilder
 {
     public static void Build()
     {
-        var root = B.Go("MainScene");
-        root.SetActive(false);
-        var canvas = B.Go("Canvas", root.transform);
-        B.Add<Canvas>(canvas);
-        var ui = canvas.transform;
-        var controller = B.Add<MainSceneController>(root);
-        B.Set(B.Add<MainSceneManager>(root), "mainSceneController", controller);
+        var controller = B.Scene<MainSceneController, MainSceneManager>("MainScene", "mainSceneController", out var ui);
+        var root = controller.gameObject;
 
         var scores = B.Add<MainSceneScoreAndCoins>(B.Go("ScoreAndCoins", ui));
         B.Set(scores, "coinsValue", B.FontText("Coins", scores.transform));
@@ -48,7 +42,7 @@ static class MainSceneBuilder
         B.Set(upperAnimations, "exitAnimation", Anim(upper, 0.4f, reverse: true));
         var menu = B.Add<MainSceneUpperMenu>(upper);
         B.Set(menu, "animations", upperAnimations);
-        B.Set(menu, "trickUnlocker", TrickUnlocker(upper.transform, loading));
+        B.Set(menu, "trickUnlocker", TrickUnlocker(upper.transform));
         B.Set(menu, "videoGift", VideoGift(upper.transform));
 
         B.Set(controller, "mainSceneScoreAndCoins", scores);
@@ -57,7 +51,6 @@ static class MainSceneBuilder
         B.Set(deactivator, "objectToDeactivateInOptions", new List<GameObject> { buttons, upper });
         B.Set(deactivator, "objectToDeactivateInVIPExplain", new List<GameObject> { buttons, upper });
         B.Set(controller, "mainSceneObjectsDeactivator", deactivator);
-        B.Set(controller, "ratioAdjuster", B.Set(B.Add<SceneRatioAdjuster>(root), "adjusters", new RatioAdjuster[0]));
         B.Set(controller, "sceneAnimations", B.Set(B.Add<SceneCanvasAnimationsInitializer>(root), "animations",
             new BaseCanvasAnimation[] { enter, Anim(buttons, 0.3f) }));
         B.Set(controller, "storeButton", storeBlink);
@@ -75,7 +68,7 @@ static class MainSceneBuilder
     }
 
     // A SkinSelectorVIP whose two looks (normal / VIP) are child objects.
-    public static SkinSelectorVIP VipSkin(GameObject go)
+    static SkinSelectorVIP VipSkin(GameObject go)
     {
         var skins = new SkinSelectorVIP.SkinSelectorVipInspector();
         B.Set(skins, "skins", new List<SkinSelectorVIP.SkinInfoVip> {
@@ -84,7 +77,7 @@ static class MainSceneBuilder
         return B.Set(B.Add<SkinSelectorVIP>(go), "skinSelector", skins);
     }
 
-    static NewTrickUnlocker TrickUnlocker(Transform parent, GameObject loading)
+    static NewTrickUnlocker TrickUnlocker(Transform parent)
     {
         var go = B.Go("TrickUnlocker", parent);
         var unlocker = B.Add<NewTrickUnlocker>(go);
@@ -152,7 +145,7 @@ static class MainSceneBuilder
         return gift;
     }
 
-    public static CustomTextWithShadow ShadowText(string name, Transform parent)
+    static CustomTextWithShadow ShadowText(string name, Transform parent)
     {
         var go = B.Go(name, parent);
         var t = B.Add<CustomTextWithShadow>(go);

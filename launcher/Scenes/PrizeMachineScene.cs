@@ -5,14 +5,9 @@ static class PrizeMachineSceneBuilder
 {
     public static void Build()
     {
-        var root = B.Go("PrizeMachineScene");
-        root.SetActive(false);
-        var canvas = B.Go("Canvas", root.transform);
-        B.Add<Canvas>(canvas);
-        var controller = B.Add<PrizeMachineController>(root);
-        B.Set(B.Add<PrizeMachineSceneManager>(root), "prizeMachineController", controller);
+        var controller = B.Scene<PrizeMachineController, PrizeMachineSceneManager>("PrizeMachineScene", "prizeMachineController", out var canvas);
 
-        var machine = B.Add<PrizeMachine>(B.Go("PrizeMachine", canvas.transform));
+        var machine = B.Add<PrizeMachine>(B.Go("PrizeMachine", canvas));
         B.Set(machine, "prizeItemPrefab", B.Prefab("PrizeItem", go => {
             var bounds = B.Add<RectTransform>(go);
             bounds.sizeDelta = new Vector2(300, 300);
@@ -30,10 +25,9 @@ static class PrizeMachineSceneBuilder
         B.Set(machine, "prizeMachineClip", B.Clip("PrizeMachineTick"));
         B.Set(machine, "audioSource", B.Add<AudioSource>(machine.gameObject));
         B.Set(controller, "prizeMachine", machine);
-        B.Set(controller, "ratioAdjuster", B.Set(B.Add<SceneRatioAdjuster>(root), "adjusters", new RatioAdjuster[0]));
         // No way out while it spins: it returns to the store by itself.
-        B.Set(B.Add<BackButtonSupport>(root), "action", 2);
+        B.Set(B.Add<BackButtonSupport>(controller.gameObject), "action", 2);
 
-        root.SetActive(true);
+        controller.gameObject.SetActive(true);
     }
 }

@@ -9,15 +9,10 @@ static class StoreSceneBuilder
 {
     public static void Build()
     {
-        var root = B.Go("StoreScene");
-        root.SetActive(false);
-        var canvas = B.Go("Canvas", root.transform);
-        B.Add<Canvas>(canvas);
-        var scaler = B.Add<CanvasScaler>(canvas);
+        var controller = B.Scene<StoreController, StoreSceneManager>("StoreScene", "storeController", out var ui);
+        var root = controller.gameObject;
+        var scaler = B.Add<CanvasScaler>(ui.gameObject);
         scaler.referenceResolution = new Vector2(1080, 1920);
-        var ui = canvas.transform;
-        var controller = B.Add<StoreController>(root);
-        B.Set(B.Add<StoreSceneManager>(root), "storeController", controller);
 
         var scroll = B.Add<CharactersScroll>(B.Go("Characters", ui));
         var buttons = B.Add<ScrollButtons>(B.Go("ScrollButtons", ui));
@@ -102,7 +97,6 @@ static class StoreSceneBuilder
         B.Set(controller, "gardaRenPanel", gardaRen);
         B.Set(controller, "reflectors", reflectors);
         B.Set(controller, "mascotNameAdjuster", names);
-        B.Set(controller, "ratioAdjuster", B.Set(B.Add<SceneRatioAdjuster>(root), "adjusters", new RatioAdjuster[0]));
         // The panels show and animate themselves: their animations get their schedulers from the initializer.
         var animations = new MonoBehaviour[] { customization, iap, like, youtube, gardaRen, draw }.Select(p => {
             var a = MainSceneBuilder.Anim(p.gameObject, 0.3f);

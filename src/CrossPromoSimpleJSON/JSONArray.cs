@@ -10,17 +10,10 @@ namespace CrossPromoSimpleJSON
         public override JSONNodeType Tag { get { return JSONNodeType.Array; } }
         public override int Count { get { return m_list.Count; } }
 
-        // An index out of range reads as a missing node; setting it appends.
+        // An index out of range reads as a missing node.
         public override JSONNode this[int aIndex]
         {
             get { return aIndex >= 0 && aIndex < m_list.Count ? m_list[aIndex] : base[aIndex]; }
-            set
-            {
-                if (aIndex >= 0 && aIndex < m_list.Count)
-                    m_list[aIndex] = value ?? new JSONNull();
-                else
-                    Add(value);
-            }
         }
 
         public override void Add(JSONNode aItem)

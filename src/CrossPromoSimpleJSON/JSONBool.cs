@@ -12,8 +12,7 @@ namespace CrossPromoSimpleJSON
         }
 
         public override JSONNodeType Tag { get { return JSONNodeType.Boolean; } }
-        public override bool AsBool { get { return m_data; } set { m_data = value; } }
-        public override string Value { get { return m_data ? "true" : "false"; } set { bool.TryParse(value, out m_data); } }
+        public override string Value { get { return m_data ? "true" : "false"; } }
 
         internal override void WriteToStringBuilder(StringBuilder aSB, int aIndent, int aIndentInc, JSONTextMode aMode)
         {

@@ -3,8 +3,8 @@ using System.Text;
 namespace CrossPromoSimpleJSON
 {
     // Stands for a key (or array index) that is missing in its parent: it equals null and reads
-    // as "", and setting a value on it first creates it in the parent (a JSONClass for a key, a
-    // JSONArray for an index or Add), recursively up a chain of missing nodes.
+    // as "", and setting a key on it (or reading it AsArray) first creates it in the parent (a
+    // JSONClass, or a JSONArray), recursively up a chain of missing nodes.
     internal class JSONLazyCreator : JSONNode
     {
         private readonly JSONNode m_node;
@@ -36,18 +36,12 @@ namespace CrossPromoSimpleJSON
         public override JSONNode this[int aIndex]
         {
             get { return m_created is null ? base[aIndex] : m_created[aIndex]; }
-            set { Create(new JSONArray())[aIndex] = value; }
         }
 
         public override JSONNode this[string aKey]
         {
             get { return m_created is null ? base[aKey] : m_created[aKey]; }
             set { Create(new JSONClass())[aKey] = value; }
-        }
-
-        public override void Add(JSONNode aItem)
-        {
-            Create(new JSONArray()).Add(aItem);
         }
 
         public override JSONArray AsArray { get { return Create(new JSONArray()) as JSONArray; } }

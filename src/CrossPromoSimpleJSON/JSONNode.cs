@@ -17,7 +17,7 @@ namespace CrossPromoSimpleJSON
         public virtual string Value { get { return ""; } set { } }
         public virtual int Count { get { return 0; } }
 
-        public virtual JSONNode this[int aIndex] { get { return new JSONLazyCreator(this); } set { } }
+        public virtual JSONNode this[int aIndex] { get { return new JSONLazyCreator(this); } }
         public virtual JSONNode this[string aKey] { get { return new JSONLazyCreator(this, aKey); } set { } }
 
         public virtual void Add(JSONNode aItem) { }

@@ -18,7 +18,6 @@ namespace CrossPromoSimpleJSON
         public override string Value
         {
             get { return m_data.ToString("R", CultureInfo.InvariantCulture); }
-            set { double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out m_data); }
         }
 
         internal override void WriteToStringBuilder(StringBuilder aSB, int aIndent, int aIndentInc, JSONTextMode aMode)

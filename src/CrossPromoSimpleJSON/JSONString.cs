@@ -12,7 +12,7 @@ namespace CrossPromoSimpleJSON
         }
 
         public override JSONNodeType Tag { get { return JSONNodeType.String; } }
-        public override string Value { get { return m_data; } set { m_data = value; } }
+        public override string Value { get { return m_data; } }
 
         internal override void WriteToStringBuilder(StringBuilder aSB, int aIndent, int aIndentInc, JSONTextMode aMode)
         {

@@ -1,4 +1,4 @@
-// Stands in for the Facebook SDK for Unity (Facebook.Unity): FB.LogAppEvent prints and keeps each app event.
+// Stands in for the Facebook SDK for Unity (Facebook.Unity): FB.LogAppEvent prints each app event.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -15,19 +15,8 @@ namespace Facebook.Unity
 
 	public static class FB
 	{
-		public class AppEvent
-		{
-			public string Name;
-			public float? ValueToSum;
-			public Dictionary<string, object> Parameters;
-		}
-
-		/// <summary>Every event logged, in order.</summary>
-		public static readonly List<AppEvent> LoggedEvents = new List<AppEvent>();
-
 		public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
 		{
-			LoggedEvents.Add(new AppEvent { Name = logEvent, ValueToSum = valueToSum, Parameters = parameters });
 			EngineHost.Print("FB event " + logEvent + (valueToSum.HasValue ? " " + valueToSum.Value : ""));
 		}
 	}

@@ -7,15 +7,12 @@ namespace SA.IOSNative.StoreKit
 	public enum PurchaseState
 	{
 		Purchased,
-		Restored,
-		Deferred,
-		Failed
+		Restored
 	}
 
 	public enum TransactionErrorCode
 	{
 		Unknown,
-		PaymentCancelled,
 		UserDataSucesfullyRestored
 	}
 

@@ -63,8 +63,6 @@ namespace Spine
 	public class Skeleton
 	{
 		public SkeletonData Data { get; private set; }
-		/// <summary>Name of the skin worn (skins are not listed in the data here, so any name is taken).</summary>
-		public string Skin { get; private set; }
 		/// <summary>Slot name -> attachment name set since the setup pose (a slot is named like its bone).</summary>
 		public Dictionary<string, string> Attachments { get; } = new Dictionary<string, string>();
 
@@ -85,9 +83,9 @@ namespace Spine
 			Attachments[slotName] = attachmentName;
 		}
 
+		/// <summary>Skins only change what is drawn, and nothing is drawn here: any name is taken.</summary>
 		public void SetSkin(string skinName)
 		{
-			Skin = skinName;
 		}
 
 		public void SetSlotsToSetupPose()

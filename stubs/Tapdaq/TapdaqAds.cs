@@ -10,7 +10,6 @@ namespace JalvoVio.Internal.Ads
 		private bool interstitialLoaded;
 		private bool bannerLoaded;
 		private bool bannerShown;
-		private bool consentGiven;
 
 		public void InitSdk(string intersistialId, string bannerId = null)
 		{
@@ -60,7 +59,6 @@ namespace JalvoVio.Internal.Ads
 
 		public void UpdateConsent(bool consentGiven)
 		{
-			this.consentGiven = consentGiven;
 		}
 
 		public void ApplicationQuitRequest()

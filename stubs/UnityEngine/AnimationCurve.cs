@@ -25,8 +25,6 @@ namespace UnityEngine
     {
         private List<Keyframe> m_Keys = new List<Keyframe>();
 
-        public AnimationCurve() { }
-
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
         public Keyframe[] keys
@@ -37,18 +35,6 @@ namespace UnityEngine
                 m_Keys = new List<Keyframe>(value ?? new Keyframe[0]);
                 m_Keys.Sort((a, b) => a.time.CompareTo(b.time));
             }
-        }
-
-        public int length { get { return m_Keys.Count; } }
-
-        /// <summary>Adds the key in time order; -1 (and nothing added) when a key already sits at that time.</summary>
-        public int AddKey(Keyframe key)
-        {
-            int i = 0;
-            while (i < m_Keys.Count && m_Keys[i].time < key.time) i++;
-            if (i < m_Keys.Count && m_Keys[i].time == key.time) return -1;
-            m_Keys.Insert(i, key);
-            return i;
         }
 
         public float Evaluate(float time)

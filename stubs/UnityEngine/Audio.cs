@@ -1,6 +1,5 @@
 // Stand-in for Unity's audio classes and TextAsset: nothing is heard; AudioSource prints what it plays.
 using System;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -69,11 +68,8 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
-
         public TextAsset(string text) { this.text = text; }
 
         public string text { get; private set; }
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
     }
 }

@@ -23,14 +23,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        /// <summary>Portrait phone screen until the host calls SetResolution.</summary>
-        public static int width { get; private set; } = 1080;
-        public static int height { get; private set; } = 1920;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
+        /// <summary>Portrait phone screen.</summary>
+        public static int width { get; } = 1080;
+        public static int height { get; } = 1920;
     }
 }

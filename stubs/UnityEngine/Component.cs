@@ -15,12 +15,6 @@ namespace UnityEngine
 
         public Transform transform { get { return m_gameObject.m_transform; } }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
         internal override string GetName() { return m_gameObject.name; }
 
         internal override void SetName(string value) { m_gameObject.name = value; }

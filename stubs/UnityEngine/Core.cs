@@ -191,11 +191,7 @@ namespace UnityEngine
 
         public static void Log(object message) { EngineHost.Print(Text(message)); }
 
-        public static void Log(object message, Object context) { Log(message); }
-
         public static void LogWarning(object message) { EngineHost.Print("Warning: " + Text(message)); }
-
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
 
         public static void LogError(object message) { EngineHost.Print("Error: " + Text(message)); }
 
@@ -224,8 +220,5 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-
-        public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
     }
 }

@@ -130,11 +130,8 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         internal bool m_done;
-        internal float m_progress;
 
         public virtual bool isDone { get { return m_done; } }
-
-        public float progress { get { return isDone ? 1f : m_progress; } }
 
         public bool allowSceneActivation { get; set; } = true;
 

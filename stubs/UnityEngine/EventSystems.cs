@@ -1,4 +1,4 @@
-// Stands in for Unity's UnityEngine.EventSystems: UIBehaviour, pointer event data and the pointer handler interfaces.
+// Stands in for Unity's UnityEngine.EventSystems: UIBehaviour and pointer event data.
 namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
@@ -7,15 +7,5 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-    }
-
-    public interface IPointerDownHandler
-    {
-        void OnPointerDown(PointerEventData eventData);
-    }
-
-    public interface IPointerUpHandler
-    {
-        void OnPointerUp(PointerEventData eventData);
     }
 }

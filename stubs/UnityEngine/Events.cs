@@ -16,16 +16,6 @@ namespace UnityEngine.Events
             calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            calls.Clear();
-        }
-
         // Calls every listener added so far, in order; listeners added during the call wait for the next one.
         public void Invoke()
         {

@@ -21,11 +21,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, typeof(Transform), false) { }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var type in components) AddComponent(type);
-        }
-
         internal GameObject(string name, Type transformType, bool hold)
         {
             this.name = name;
@@ -118,8 +113,7 @@ namespace UnityEngine
         {
             if (typeof(Transform).IsAssignableFrom(componentType)) return ReplaceTransform(componentType);
             foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var type in new[] { require.m_Type0, require.m_Type1 })
-                    if (type != null && GetComponent(type) == null) AddComponent(type);
+                if (GetComponent(require.m_Type0) == null) AddComponent(require.m_Type0);
             var c = NewComponent(componentType);
             if (c is Behaviour b) EngineHost.Wake(b);
             return c;

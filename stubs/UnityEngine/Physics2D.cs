@@ -9,7 +9,6 @@ namespace UnityEngine
 
     public enum CollisionDetectionMode2D
     {
-        Discrete = 0,
         Continuous = 1
     }
 
@@ -21,11 +20,7 @@ namespace UnityEngine
         public CollisionDetectionMode2D collisionDetectionMode;
 
         /// <summary>The body's world position (its transform's, as no step moves it apart).</summary>
-        public Vector2 position
-        {
-            get { return transform.position; }
-            set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        }
+        public Vector2 position { get { return transform.position; } }
 
         /// <summary>
         /// Changes the velocity of a dynamic body: an impulse at once by force / mass, a force by the
@@ -56,6 +51,6 @@ namespace UnityEngine
     /// <summary>Details of a contact; never produced, as no simulation runs.</summary>
     public class Collision2D
     {
-        public GameObject gameObject { get; internal set; }
+        public GameObject gameObject { get; }
     }
 }

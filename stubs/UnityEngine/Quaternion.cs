@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine.Quaternion (Euler angles in degrees, applied Z, then X, then Y).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -28,30 +27,6 @@ namespace UnityEngine
             double half = radians * 0.5;
             float s = (float)Math.Sin(half);
             return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(half));
-        }
-
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                double m10 = 2.0 * ((double)x * y + (double)w * z), m11 = 1.0 - 2.0 * ((double)x * x + (double)z * z);
-                double cosX = Math.Sqrt(m10 * m10 + m11 * m11);
-                double ex = Math.Atan2(-2.0 * ((double)y * z - (double)w * x), cosX);
-                // Looking straight up or down, Y and Z turn about the same axis: Z is then taken as 0.
-                double ez = cosX > 1E-06 ? Math.Atan2(m10, m11) : 0.0;
-                // Y from what is left once Z and X are undone, so the angles always rebuild this rotation.
-                Quaternion rest = this * Axis(-ez, 0, 0, 1) * Axis(-ex, 1, 0, 0);
-                double ey = 2.0 * Math.Atan2(rest.y, rest.w);
-                return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
-            }
-        }
-
-        private static float Degrees(double radians)
-        {
-            float d = (float)(radians * 180.0 / Math.PI % 360.0);
-            if (d < 0f) d += 360f;
-            return d >= 360f ? 0f : d + 0f; // + 0f turns -0 into 0
-
         }
 
         public static Quaternion Inverse(Quaternion q)
@@ -91,9 +66,5 @@ namespace UnityEngine
             return other is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
         }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
-        }
     }
 }

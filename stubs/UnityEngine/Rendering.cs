@@ -6,27 +6,10 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
         public int sortingOrder;
         public string sortingLayerName = "Default";
 
         public Material sharedMaterial;
-        [NonSerialized] private bool ownsMaterial;
-
-        /// <summary>This renderer's own copy of its material, made from sharedMaterial on first read.</summary>
-        public Material material
-        {
-            get
-            {
-                if (sharedMaterial != null && !ownsMaterial)
-                {
-                    sharedMaterial = new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)" };
-                    ownsMaterial = true;
-                }
-                return sharedMaterial;
-            }
-            set { sharedMaterial = value; ownsMaterial = false; }
-        }
 
         /// <summary>World-space box around what this renderer draws (a point at its position when nothing).</summary>
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }

@@ -100,11 +100,7 @@ namespace UnityEngine.SceneManagement
             foreach (var r in requests.ToArray())
             {
                 if (r.frame >= Time.frameCount) continue;
-                if (r.unload == null)
-                {
-                    r.operation.m_progress = 0.9f;
-                    if (!r.operation.allowSceneActivation) continue;
-                }
+                if (r.unload == null && !r.operation.allowSceneActivation) continue;
                 requests.Remove(r);
                 if (r.unload != null) Unload(r.unload);
                 else Build(r.name, r.mode);

@@ -19,12 +19,10 @@ namespace UnityEngine
             callback?.Invoke(ok);
         }
 
-        // Requires an authenticated user; the progress (0-100) is kept in Local.ReportedProgress.
+        // Requires an authenticated user; the progress (0-100) is printed.
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
             bool ok = Local.user.authenticated;
-            if (ok)
-                Local.progress.Add((achievementID, progress));
             EngineHost.Print(ok ? "Social: achievement " + achievementID + " progress " + progress : "Social: not authenticated, progress not reported");
             callback?.Invoke(ok);
         }
@@ -38,12 +36,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface IUserProfile
-    {
-        string userName { get; }
-    }
-
-    public interface ILocalUser : IUserProfile
+    public interface ILocalUser
     {
         bool authenticated { get; }
         void Authenticate(Action<bool> callback);
@@ -54,18 +47,14 @@ namespace UnityEngine.SocialPlatforms
     {
         internal static LocalUser user = new LocalUser();
         internal static readonly List<(string, long)> scores = new List<(string, long)>();
-        internal static readonly List<(string, double)> progress = new List<(string, double)>();
 
         public static IReadOnlyList<(string leaderboardID, long score)> ReportedScores { get { return scores; } }
-
-        public static IReadOnlyList<(string achievementID, double progress)> ReportedProgress { get { return progress; } }
 
         // Called by EngineHost.Reset: a new, unauthenticated user and nothing reported.
         internal static void Reset()
         {
             user = new LocalUser();
             scores.Clear();
-            progress.Clear();
         }
     }
 

@@ -37,8 +37,6 @@ namespace UnityEngine
 
         public Vector3 up { get { return rotation * Vector3.up; } }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
         public Transform parent
         {
             get { return m_parent; }
@@ -135,9 +133,6 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         private Vector2 m_sizeDelta = new Vector2(100f, 100f);
-        private Vector2 m_anchorMin = new Vector2(0.5f, 0.5f);
-        private Vector2 m_anchorMax = new Vector2(0.5f, 0.5f);
-        private Vector2 m_pivot = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
         {
@@ -147,21 +142,7 @@ namespace UnityEngine
 
         public Vector2 sizeDelta { get { return m_sizeDelta; } set { m_sizeDelta = value; } }
 
-        public Vector2 anchorMin { get { return m_anchorMin; } set { m_anchorMin = value; } }
-
-        public Vector2 anchorMax { get { return m_anchorMax; } set { m_anchorMax = value; } }
-
-        public Vector2 pivot { get { return m_pivot; } set { m_pivot = value; } }
-
-        // The local rectangle around the pivot: sizeDelta plus the share of the parent's rect between the anchors.
-        public Rect rect
-        {
-            get
-            {
-                Vector2 size = m_sizeDelta;
-                if (m_parent is RectTransform p) size += p.rect.size * (m_anchorMax - m_anchorMin);
-                return new Rect(-m_pivot.x * size.x, -m_pivot.y * size.y, size.x, size.y);
-            }
-        }
+        // The local rectangle around the pivot (anchors and pivot stay at the centre, so the size is sizeDelta).
+        public Rect rect { get { return new Rect(-0.5f * m_sizeDelta.x, -0.5f * m_sizeDelta.y, m_sizeDelta.x, m_sizeDelta.y); } }
     }
 }

@@ -53,17 +53,8 @@ namespace UnityEngine
 
     public class WWWForm
     {
-        private readonly StringBuilder fields = new StringBuilder();
-
-        public void AddField(string fieldName, string value)
-        {
-            if (fields.Length > 0)
-                fields.Append('&');
-            fields.Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value ?? ""));
-        }
-
-        // The fields URL-encoded as name=value pairs joined by '&'.
-        public byte[] data { get { return Encoding.UTF8.GetBytes(fields.ToString()); } }
+        // No field is added by any caller: the body is empty.
+        public byte[] data { get { return new byte[0]; } }
 
         public Dictionary<string, string> headers
         {

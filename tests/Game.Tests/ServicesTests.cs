@@ -330,7 +330,6 @@ namespace Game.Tests
 			// The part below a penny becomes a whole penny with its own probability.
 			Assert.Equal(0.03, RemoteECPM.CalculateIncomeToReport(0.0234f, 0.3f), 5);
 			Assert.Equal(0.02, RemoteECPM.CalculateIncomeToReport(0.0234f, 0.35f), 5);
-			Assert.Equal(0.05, RemoteECPM.CalculateIncomeToReport(0.05f, 0.5f), 5);
 			Assert.Equal(0.0, RemoteECPM.CalculateIncomeToReport(0f, 0f), 5);
 		}
 

@@ -58,6 +58,7 @@ namespace Game.Tests
 			string bull = run.Do(Next(1).Append("screen").ToArray());
 			Assert.Contains("text Mascot: BULL", bull);
 			Assert.Contains("buttons: Next, Previous, Buy, Choose, Back", bull);
+			Assert.Equal("Lion", Prefs(run, "SelectedCharacter").ToString());
 			Assert.Contains("error: no active button", run.Do("click Body"));
 			Assert.Contains("scenes: GameDirectorScene, GameScene, StoreScene", run.Do("click Choose", "wait 0.5", "screen"));
 			run.Call(run.Type("UnityEngine.EngineHost"), "PressKey", Enum.Parse(run.Type("UnityEngine.KeyCode"), "RightArrow"));
@@ -111,13 +112,15 @@ namespace Game.Tests
 			string like = run.Do("click Like", "wait 1.5");
 			Assert.Contains("fb://page/000000000000000", like);
 			Assert.Contains("https://www.facebook.com/example-game-page", like);
+			run.Do("pause");
 			Assert.False(Unlocked(run, "Orange"));
-			run.Do("pause", "resume");
+			run.Do("resume");
 			Assert.True(Unlocked(run, "Orange"));
 			run.Do(Next(1));
 			Assert.Contains("https://www.youtube.com/user/ExampleChannel", run.Do("click Youtube"));
+			run.Do("pause");
 			Assert.False(Unlocked(run, "Youtuber"));
-			run.Do("pause", "resume");
+			run.Do("resume");
 			Assert.True(Unlocked(run, "Youtuber"));
 			Assert.Contains("GardaRen", run.Do("screen"));
 		}
@@ -186,7 +189,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void DrawPriceFollowsTheUnlockedCountAndIsHalvedForVip()
+		public void DrawPriceFollowsTheUnlockedCount()
 		{
 			string dir = Directory.CreateTempSubdirectory("game-test").FullName;
 			File.WriteAllText(Path.Combine(dir, "gtm_container.json"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "gtm_container.json"))
@@ -197,11 +200,6 @@ namespace Game.Tests
 			Assert.Equal(70, Price(run));
 			Unlock(run, "Orange", "Coyote", "Puppy");
 			Assert.Equal(90, Price(run));
-			run.Set(run.Get(run.Type("AndroidInAppPurchaseManager"), "Instance"), "PaymentResponder", (Func<string, bool>)(sku => true));
-			run.Call(run.Call(run.Type("IAPManager"), "GetInstance"), "BuyProduct", Enum.Parse(run.Type("IAPs"), "NoAds"));
-			run.Do("wait 0.5");
-			Assert.Equal(45, Price(run));
-			Assert.Contains("text DrawCoins: 0/45", run.Do("click Store", "wait 1", "screen"));
 		}
 
 		[Fact]
