@@ -41,7 +41,7 @@ namespace UnityEngine
             args = Unwrap(args);
             var ctor = type.GetConstructors().FirstOrDefault(c => Fits(c.GetParameters(), args));
             if (ctor == null)
-                throw new AndroidJavaException("java.lang.NoSuchMethodError: no constructor of " + className + " with " + args.Length + " arguments");
+                throw new AndroidJavaException("java.lang.NoSuchMethodError: " + className + " constructor taking " + args.Length + " arguments");
             instance = Invoke(ctor, null, args);
         }
 
@@ -69,7 +69,7 @@ namespace UnityEngine
                 return Convert<T>(field.GetValue(null));
             var property = type.GetProperty(fieldName, BindingFlags.Public | BindingFlags.Static);
             if (property == null)
-                throw new AndroidJavaException("java.lang.NoSuchFieldError: no static field with name='" + fieldName + "' in " + type.Name);
+                throw new AndroidJavaException("java.lang.NoSuchFieldError: static " + type.Name + "." + fieldName);
             return Convert<T>(property.GetValue(null));
         }
 
@@ -86,7 +86,7 @@ namespace UnityEngine
             args = Unwrap(args);
             var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(m => m.Name == methodName && Fits(m.GetParameters(), args));
             if (method == null)
-                throw new AndroidJavaException("java.lang.NoSuchMethodError: no non-static method with name='" + methodName + "' and " + args.Length + " arguments in " + type.Name);
+                throw new AndroidJavaException("java.lang.NoSuchMethodError: " + type.Name + "." + methodName + " taking " + args.Length + " arguments");
             return Invoke(method, target, args);
         }
 

@@ -18,7 +18,7 @@ namespace UnityEngine
         public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
         public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
         public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
-        public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
+        public static Color yellow { get { return new Color(1f, 0.92f, 0.016f, 1f); } }
 
         public static Color Lerp(Color a, Color b, float t)
         {
@@ -31,8 +31,9 @@ namespace UnityEngine
         public static Color operator *(Color a, float d) { return new Color(a.r * d, a.g * d, a.b * d, a.a * d); }
         public static bool operator ==(Color a, Color b)
         {
+            // Near enough: the RGBA difference, taken as a 4D vector, is shorter than 1e-5.
             Color d = a - b;
-            return d.r * d.r + d.g * d.g + d.b * d.b + d.a * d.a < 9.99999944E-11f;
+            return Math.Sqrt(d.r * d.r + d.g * d.g + d.b * d.b + d.a * d.a) < 1e-5;
         }
         public static bool operator !=(Color a, Color b) { return !(a == b); }
 
@@ -40,6 +41,6 @@ namespace UnityEngine
         {
             return other is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a);
         }
-        public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
+        public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
     }
 }

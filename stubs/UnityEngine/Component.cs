@@ -106,7 +106,7 @@ namespace UnityEngine
             if (routine == null) throw new NullReferenceException("routine is null");
             if (!m_gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("StartCoroutine on inactive object " + name + ": not started");
                 return null;
             }
             var c = new Coroutine(this, routine);
@@ -131,7 +131,7 @@ namespace UnityEngine
         {
             var method = Messages.Find(GetType(), methodName);
             if (method == null)
-                Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
+                Debug.LogError("Invoke: " + GetType().Name + " has no method " + methodName);
             else
                 EngineHost.AddInvoke(this, method, time);
         }

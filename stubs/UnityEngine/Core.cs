@@ -206,7 +206,7 @@ namespace UnityEngine
         // Pauses the editor; a player goes on.
         public static void Break() { }
 
-        private static string Text(object message) { return message == null ? "Null" : message.ToString(); }
+        private static string Text(object message) { return message == null ? "null" : message.ToString(); }
     }
 
     public static class Resources

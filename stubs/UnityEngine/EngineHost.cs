@@ -259,7 +259,7 @@ namespace UnityEngine
                 root.transform.Detach();
             }
             else if (target is Transform)
-                Debug.LogError("Destroying the transform component is not allowed.");
+                Debug.LogError("A Transform can't be destroyed on its own: destroy its GameObject");
             else if (target is Component c)
             {
                 if (c is Behaviour b)

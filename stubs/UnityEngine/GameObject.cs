@@ -17,7 +17,7 @@ namespace UnityEngine
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
+        public GameObject() : this("GameObject") { }
 
         public GameObject(string name) : this(name, typeof(Transform), false) { }
 
@@ -104,7 +104,7 @@ namespace UnityEngine
                     received = true;
                     EngineHost.Send(c, method, method.GetParameters().Length == 1 ? new[] { value } : null);
                 }
-            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            if (!received) Debug.LogError("SendMessage: nothing on " + name + " has a method " + methodName);
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }

@@ -1,14 +1,13 @@
-// Stand-in for Unity's UnityEngine.Mathf (float math helpers as Unity defines them).
+// Stand-in for Unity's UnityEngine.Mathf (float math helpers as Unity documents them).
 using System;
 
 namespace UnityEngine
 {
-    public struct Mathf
+    public static class Mathf
     {
         public const float PI = (float)Math.PI;
         public const float Infinity = float.PositiveInfinity;
-        public const float Deg2Rad = PI * 2f / 360f;
-        public static readonly float Epsilon = float.Epsilon;
+        public const float Deg2Rad = PI / 180f;
 
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
@@ -39,16 +38,17 @@ namespace UnityEngine
         public static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
         public static float InverseLerp(float a, float b, float value) { return a != b ? Clamp01((value - a) / (b - a)) : 0f; }
 
+        /// <summary>Eases from one value to the other with zero slope at both ends (Hermite curve of t, clamped to 0..1).</summary>
         public static float SmoothStep(float from, float to, float t)
         {
-            t = Clamp01(t);
-            t = -2f * t * t * t + 3f * t * t;
-            return to * t + from * (1f - t);
+            float s = Clamp01(t);
+            return from + (to - from) * s * s * (3f - 2f * s);
         }
 
+        /// <summary>True when a and b differ by no more than a few float steps of the larger of them.</summary>
         public static bool Approximately(float a, float b)
         {
-            return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f);
+            return a == b || Abs(a - b) < 4f * 1.1920929E-07f * Max(Abs(a), Abs(b));
         }
     }
 }

@@ -64,24 +64,24 @@ namespace UnityEngine.Networking
             done = true;
         }
 
-        // The error strings Unity gives for failures below HTTP.
+        // Our texts for failures below HTTP (no answer came).
         private string ErrorText(Exception e)
         {
             if (cancel.IsCancellationRequested)
-                return "Request aborted";
+                return "Request cancelled";
             if (e is HttpRequestException http)
                 switch (http.HttpRequestError)
                 {
-                    case HttpRequestError.NameResolutionError: return "Cannot resolve destination host";
-                    case HttpRequestError.ConnectionError: return "Cannot connect to destination host";
-                    case HttpRequestError.SecureConnectionError: return "Unable to complete SSL connection";
-                    default: return "Unknown Error";
+                    case HttpRequestError.NameResolutionError: return "Host name not found";
+                    case HttpRequestError.ConnectionError: return "No connection to the host";
+                    case HttpRequestError.SecureConnectionError: return "Secure connection failed";
+                    default: return "Network failure";
                 }
             if (e is NotSupportedException)
-                return "Unsupported Protocol";
+                return "URL scheme not supported";
             if (e is UriFormatException || e is InvalidOperationException || e is ArgumentException)
-                return "Malformed URL";
-            return "Unknown Error";
+                return "Bad URL";
+            return "Network failure";
         }
     }
 
@@ -121,7 +121,7 @@ namespace UnityEngine.Networking
         public void SetRequestHeader(string name, string value)
         {
             if (call != null)
-                throw new InvalidOperationException("UnityWebRequest has already been sent; cannot modify headers");
+                throw new InvalidOperationException("Headers can't change once the request is sent");
             headers[name] = value;
         }
 
@@ -129,7 +129,7 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation Send()
         {
             if (call != null)
-                throw new InvalidOperationException("UnityWebRequest has already been sent");
+                throw new InvalidOperationException("The request was sent already");
             call = new WebCall(method, url, body, headers);
             return new UnityWebRequestAsyncOperation(this);
         }
@@ -150,7 +150,7 @@ namespace UnityEngine.Networking
                     return null;
                 if (call.networkError != null)
                     return call.networkError;
-                return call.responseCode >= 400 ? "HTTP/1.1 " + call.responseCode + " " + call.reason : null;
+                return call.responseCode >= 400 ? "HTTP " + call.responseCode + " " + call.reason : null;
             }
         }
 

@@ -28,7 +28,7 @@ namespace UnityEngine
 
         internal virtual void SetName(string value) { m_name = value; }
 
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+        public override string ToString() { return name; }
 
         // As Unity: a destroyed object compares equal to null.
         public static bool operator ==(Object a, Object b)
@@ -79,7 +79,7 @@ namespace UnityEngine
             var go = target as GameObject ?? (target as Component)?.gameObject;
             if (go == null) return;
             if (go.transform.parent != null)
-                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+                Debug.LogWarning("DontDestroyOnLoad ignored: " + go.name + " has a parent");
             else
                 go.m_scene = SceneManager.dontDestroyOnLoad;
         }
@@ -114,7 +114,7 @@ namespace UnityEngine
         private static Object Clone(Object original, Transform parent, bool worldSpace, (Vector3, Quaternion)? place)
         {
             if ((object)original == null || original.m_destroyed)
-                throw new ArgumentException("The Object you want to instantiate is null.");
+                throw new ArgumentException("Instantiate of a null or destroyed object");
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             var srcRoot = original as GameObject ?? (original as Component)?.gameObject;
             if (srcRoot == null)

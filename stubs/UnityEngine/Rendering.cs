@@ -103,15 +103,14 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Takes the size of the PNG or JPEG image in data. For other data it returns false and, like
-        /// Unity, leaves an 8x8 placeholder image.
+        /// Takes the size of the PNG or JPEG image in data. For other data it returns false and the
+        /// texture keeps its size.
         /// </summary>
         public bool LoadImage(byte[] data)
         {
             int w, h;
             bool ok = ImageSize(data, out w, out h);
-            m_Width = ok ? w : 8;
-            m_Height = ok ? h : 8;
+            if (ok) { m_Width = w; m_Height = h; }
             return ok;
         }
 
@@ -173,7 +172,7 @@ namespace UnityEngine
             {
                 Vector2 size = rect.size / pixelsPerUnit;
                 Vector2 center = (rect.size * 0.5f - pivot) / pixelsPerUnit;
-                return new Bounds(new Vector3(center.x, center.y, 0f), new Vector3(size.x, size.y, 0.2f));
+                return new Bounds(new Vector3(center.x, center.y, 0f), new Vector3(size.x, size.y, 0f));
             }
         }
     }

@@ -64,7 +64,7 @@ namespace UnityEngine.SceneManagement
         {
             if (sceneName == null || !EngineHost.scenes.ContainsKey(sceneName))
             {
-                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+                Debug.LogError("LoadScene: no scene named " + sceneName);
                 return null;
             }
             return Queue(new Request { name = sceneName, mode = mode });
@@ -80,7 +80,7 @@ namespace UnityEngine.SceneManagement
         {
             if (!scene.isLoaded)
             {
-                Debug.LogError("Scene to unload is invalid");
+                Debug.LogError("UnloadSceneAsync: that scene is not loaded");
                 return null;
             }
             return Queue(new Request { unload = scene.data });

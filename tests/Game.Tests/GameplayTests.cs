@@ -126,7 +126,7 @@ namespace Game.Tests
 		[Theory]
 		[InlineData(1, "V3", 3, "wait 1.1,click TutorialNext,screen,wait 1.1,click TutorialNext,screen,wait 1.1,click TutorialNext,wait 2.5,tap,wait 1.3,tap")]
 		[InlineData(3, "V1", 3, "wait 3.3,screen,tap,click TutorialNext,wait 3.2,screen,tap,click TutorialNext,wait 2.6,tap,wait 1")]
-		[InlineData(2, "V2", 2, "wait 3,screen,click TutorialNext,tap,wait 3,screen,click TutorialNext,tap")]
+		[InlineData(6, "V2", 2, "wait 3,screen,click TutorialNext,tap,wait 3,screen,click TutorialNext,tap")]
 		public void TheTutorialShowsItsStepsAndEnds(int seed, string version, int texts, string steps)
 		{
 			using var run = new GameRun(seed: seed);

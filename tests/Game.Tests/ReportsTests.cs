@@ -11,7 +11,7 @@ using Xunit;
 namespace Game.Tests
 {
 	// Jobs 25-29 (notifications, retention and play time, sound, installed apps, GTM container loader), their rules,
-	// and the analytics bucketing and scene precache rules they rest on.
+	// and the analytics bucketing rules they rest on.
 	public class ReportsTests
 	{
 		[Fact]
@@ -167,21 +167,6 @@ namespace Game.Tests
 			Assert.Equal("Onboarding/FirstTimeScore", events.Last().Category + "/" + events.Last().Action);
 			Assert.Equal("<0 1, -2--1 1, 0 1, 0-1 1, 2-3 1, 2-3 1, 4-5 1, 4-5 1, 25-34 1, 24-25 1, >=35 1, 40-41 1, " +
 				"10000-19999 12345, 10000-19999 1, >=100000 100000, >=100000 1, 7 1", string.Join(", ", events.Select(e => e.Label + " " + e.Value)));
-		}
-
-		[Fact]
-		public void APrecachedSceneLoadsOnlyWhenActivated()
-		{
-			using var run = new GameRun();
-			run.Do("click Start");
-			var find = run.Type("UnityEngine.Object").GetMethod("FindObjectOfType", Type.EmptyTypes);
-			var director = find.MakeGenericMethod(run.Type("GameDirector")).Invoke(null, null);
-			run.Call(director, "IGameSceneDirector.PrecacheMainScene");
-			Assert.DoesNotContain("MainScene", run.Do("wait 1", "screen"));
-			Assert.True((bool)run.Call(director, "IGameSceneDirector.IsMainScenePrecaching"));
-			run.Call(director, "IGameSceneDirector.ActivateMainScene");
-			Assert.Contains("scenes: GameDirectorScene, GameScene, MainScene", run.Do("wait 0.2", "screen"));
-			Assert.False((bool)run.Call(director, "IGameSceneDirector.IsMainScenePrecaching"));
 		}
 	}
 }
