@@ -77,6 +77,16 @@ namespace CrossPromoSimpleJSON
             return !(a == b);
         }
 
+        public override bool Equals(object obj)
+        {
+            return ReferenceEquals(this, obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+
         #region Parser
         // Returns null for an empty text; throws FormatException for text that is not JSON.
         public static JSONNode Parse(string aJSON)
