@@ -12,7 +12,7 @@ namespace Game.Tests
 	// Jobs 2-7 (a run, its end, continue, pause, tutorial, interstitial) and the rules they rest on.
 	public class GameplayTests
 	{
-		// Taps of one hop and dunk after Start or Continue (notes-H8-gameplay.md), then the loop from one dunk tap to the next.
+		// Taps of one hop and dunk after Start or Continue, then the loop from one dunk tap to the next.
 		static readonly string[] First = { "wait 2.5", "tap", "wait 1.3", "tap" }, Loop = { "wait 2.7", "tap", "wait 1.3", "tap" };
 
 		// A game before Start, past the tutorial (record set).
