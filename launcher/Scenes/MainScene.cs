@@ -25,10 +25,7 @@ static class MainSceneBuilder
         B.Button("Leaderboards", buttons.transform, controller.OnLeaderboardsButtonClick);
         var noAds = B.Add<NoAdsButton>(B.Button("NoAds", buttons.transform, null).gameObject);
         noAds.GetComponent<Button>().onClick.AddListener(noAds.OnNoAdsButtonClick);
-        var loading = B.Go("Loading", ui);
-        B.Text("Spinner", loading.transform, "LOADING");
-        loading.SetActive(false);
-        B.Set(noAds, "loading", loading);
+        B.Set(noAds, "loading", B.Spinner(ui));
         // Android back on the menu leaves the game.
         B.Set(B.Add<BackButtonSupport>(buttons), "action", 1);
 

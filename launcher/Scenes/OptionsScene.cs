@@ -18,10 +18,7 @@ static class OptionsSceneBuilder
         B.Button("Rate", canvas, controller.OnRateUsButtonClick);
         var back = B.Button("Back", canvas, controller.OnBackButtonClick);
         B.Set(B.Add<BackButtonSupport>(back.gameObject), "button", back);
-        var loading = B.Go("Loading", canvas);
-        B.Text("Spinner", loading.transform, "LOADING");
-        loading.SetActive(false);
-        B.Set(controller, "loading", loading);
+        B.Set(controller, "loading", B.Spinner(canvas));
 
         controller.gameObject.SetActive(true);
     }

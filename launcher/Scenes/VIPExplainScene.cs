@@ -11,10 +11,7 @@ static class VIPExplainSceneBuilder
         B.Set(controller, "buyButton", buy.gameObject);
         var back = B.Button("Back", canvas, controller.OnBackButtonClick);
         B.Set(B.Add<BackButtonSupport>(back.gameObject), "button", back);
-        var loading = B.Go("Loading", canvas);
-        B.Text("Spinner", loading.transform, "LOADING");
-        loading.SetActive(false);
-        B.Set(controller, "loading", loading);
+        B.Set(controller, "loading", B.Spinner(canvas));
 
         controller.gameObject.SetActive(true);
     }
