@@ -13,7 +13,8 @@ static class ContinueSceneBuilder
         var vip = B.Button("VIPContinue", canvas, controller.OnContinueButtonClick).gameObject;
         B.Text("ContinueLabel", normal.transform, "WATCH VIDEO TO CONTINUE");
         B.Text("VIPContinueLabel", vip.transform, "CONTINUE (VIP)");
-        B.Button("NoThanks", canvas, controller.OnNoThanksButtonClick);
+        var noThanks = B.Button("NoThanks", canvas, controller.OnNoThanksButtonClick);
+        B.Set(B.Add<BackButtonSupport>(noThanks.gameObject), "button", noThanks);
 
         var skins = new SkinSelectorVIP.SkinSelectorVipInspector();
         B.Set(skins, "skins", new List<SkinSelectorVIP.SkinInfoVip> {

@@ -72,7 +72,8 @@ static class GameSceneBuilder
         var pauseCanvas = UiCanvas("PauseCanvas", r);
         var pauseScreen = Go("PauseScreen", pauseCanvas.transform);
         B.Text("PauseTitle", pauseScreen.transform, "PAUSED");
-        B.Button("Resume", pauseScreen.transform, manager.UnpauseGame);
+        var resume = B.Button("Resume", pauseScreen.transform, manager.UnpauseGame);
+        B.Set(B.Add<BackButtonSupport>(resume.gameObject), "button", resume);
         // As the scene file's Abort button: abort the run and close the pause screen.
         B.Button("Abort", pauseScreen.transform, manager.AbortSession).onClick.AddListener(() => pauseScreen.SetActive(false));
         var pause = Set(B.Add<PauseController>(Go("PauseController", r)), "pauseScreen", pauseScreen);

@@ -138,6 +138,11 @@ namespace Game.Tests
 			run.Do("click NoAds", "wait 0.5"); // logs a purchase event to analytics
 			Assert.DoesNotContain("OptionsScene", run.Do("click Options", "back", "screen"));
 			Assert.DoesNotContain("VIPExplainScene", run.Do("click VIP", "back", "screen"));
+			// In a run past the tutorial: back on the pause screen resumes, back on the continue offer declines it.
+			run.Call(run.Get(run.Type("PlayerData"), "Instance"), "SetRecordScore", 5);
+			Assert.DoesNotContain("PAUSED", run.Do("click Start", "wait 1", "back", "back", "wait 0.5", "screen"));
+			Assert.Contains("ContinueScore: 1", run.Do("wait 1", "tap", "wait 1.3", "tap", "wait 5", "screen"));
+			Assert.Contains("LastScore: 1", run.Do("back", "wait 0.5", "screen"));
 			Assert.Contains("Notification scheduled #1", run.Do("back"));
 			Assert.True((bool)run.Get(run.Host, "Quit"));
 			Assert.NotEmpty(Directory.GetFiles(Path.Combine(run.DataDir, "MicroNative")));
