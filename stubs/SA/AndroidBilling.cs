@@ -1,8 +1,6 @@
 // Stands in for Stan's Assets Android in-app billing (AndroidInAppPurchaseManager, AN_InAppClient, AndroidInventory, GooglePurchaseTemplate, BillingResult).
 using System;
 using System.Collections.Generic;
-using System.Security.Cryptography;
-using System.Text;
 using UnityEngine;
 
 public class GooglePurchaseTemplate
@@ -62,10 +60,10 @@ public class AndroidInAppPurchaseManager : SA.Common.Pattern.Singleton<AndroidIn
 	public static event Action<BillingResult> ActionProductConsumed;
 
 	/// <summary>
-	/// Test hook, null by default: asked with the SKU when a purchase is made; true means the user paid.
+	/// Test hook, null by default: asked with the SKU of a purchase that could be made; its answer is passed on as it is.
 	/// While null (as every start leaves it) the user cancels every purchase. Nothing in the game or launcher sets it.
 	/// </summary>
-	public Func<string, bool> PaymentResponder;
+	public Func<string, BillingResult> PaymentResponder;
 
 	private readonly List<string> products = new List<string>();
 
@@ -100,16 +98,10 @@ public class AndroidInAppPurchaseManager : SA.Common.Pattern.Singleton<AndroidIn
 			result = new BillingResult(4, "Item unavailable.", purchase);
 		else if (Inventory.GetPurchaseDetails(SKU) != null)
 			result = new BillingResult(7, "Item already owned.", purchase);
-		else if (PaymentResponder == null || !PaymentResponder(SKU))
+		else if (PaymentResponder == null)
 			result = new BillingResult(1, "User canceled.", purchase);
 		else
-		{
-			purchase.Token = Guid.NewGuid().ToString("N");
-			purchase.OriginalJson = "{\"productId\":\"" + SKU + "\",\"purchaseToken\":\"" + purchase.Token + "\",\"purchaseTime\":" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + ",\"purchaseState\":0}";
-			purchase.Signature = Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(purchase.OriginalJson)));
-			Inventory.Purchases.Add(purchase);
-			result = new BillingResult(0, "Purchase successful.", purchase);
-		}
+			result = PaymentResponder(SKU);
 		EngineHost.Print("Purchase " + SKU + ": " + result.Message);
 		Answer(() => ActionProductPurchased, result);
 	}

@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Runtime.Loader;
 using Xunit;
@@ -82,6 +84,29 @@ namespace Game.Tests
 			object self = target is Type ? null : target;
 			var property = type.GetProperty(member, all);
 			if (property != null) property.SetValue(self, value); else type.GetField(member, all).SetValue(self, value);
+		}
+
+		/// <summary>
+		/// Makes the user pay: the billing stand-in's hook answers each purchase with a paid result built here, whose
+		/// purchase also goes into the store's inventory as owned.
+		/// </summary>
+		public GameRun Pay()
+		{
+			object billing = Get(Type("AndroidInAppPurchaseManager"), "Instance");
+			Type result = Type("BillingResult"), template = Type("GooglePurchaseTemplate");
+			Func<string, object> paid = sku =>
+			{
+				object purchase = Activator.CreateInstance(template);
+				Set(purchase, "SKU", sku);
+				Set(purchase, "Token", Guid.NewGuid().ToString("N"));
+				Set(purchase, "Signature", "signature of " + sku);
+				((IList)Get(Get(billing, "Inventory"), "Purchases")).Add(purchase);
+				return Activator.CreateInstance(result, 0, "Purchase successful.", purchase);
+			};
+			var parameter = Expression.Parameter(typeof(string));
+			Set(billing, "PaymentResponder", Expression.Lambda(typeof(Func<,>).MakeGenericType(typeof(string), result),
+				Expression.Convert(Expression.Invoke(Expression.Constant(paid), parameter), result), parameter).Compile());
+			return this;
 		}
 
 		/// <summary>Runs launcher commands; returns what the game printed meanwhile.</summary>

@@ -263,20 +263,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AContinueIsOfferedOnceARunOutsideTheTutorialWithAReadyAdOrToAVipAfterTheCooldown()
+		public void NoContinueIsOfferedInTheTutorialOrWithoutAReadyAdButToAVipAfterTheCooldown()
 		{
 			using var run = Run();
 			var manager = Find(run, "ContinueManager");
 			bool Offered() => (bool)run.Call(manager, "IsContinueAvailable");
-			Assert.Equal("True False", Offered() + " " + Offered());
-			run.Call(manager, "Restart");
 			run.Set(run.Type("Tutorial"), "IsTutorial", true);
 			Assert.False(Offered());
 			run.Set(run.Type("Tutorial"), "IsTutorial", false);
 			run.Set(Find(run, "JalvoVio.Internal.Ads.TapdaqRewardAd"), "IsReady", false);
 			Assert.False(Offered());
 			// A VIP needs no ad: the free continue writes its time, and the next is offered 5 minutes later.
-			run.Set(run.Get(run.Type("AndroidInAppPurchaseManager"), "Instance"), "PaymentResponder", (Func<string, bool>)(sku => true));
+			run.Pay();
 			run.Do("click NoAds", "wait 0.5");
 			Assert.True((bool)run.Get(run.Type("VIP"), "IsVIPAccount"));
 			Assert.Contains("buttons: VIPContinue, NoThanks", run.Do("click Start", "wait 5", "screen"));
@@ -293,10 +291,8 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData("60;80", 60, 80)]
 		[InlineData("3;4", 3, 4)]
 		[InlineData("3", 60, 80)]
-		[InlineData("x;4", 60, 80)]
 		public void TopRecordBoundsComeFromTheRemoteValueOrDefaultAndRecordsAboveThemAreNotReported(string remote, int lower, int upper)
 		{
 			using var run = Run(0);

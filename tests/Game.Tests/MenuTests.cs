@@ -20,7 +20,7 @@ namespace Game.Tests
 				using (var first = new GameRun(dir))
 				{
 					if (vip)
-						Pay(first).Do("click NoAds", "wait 0.5");
+						first.Pay().Do("click NoAds", "wait 0.5");
 					foreach (var (name, value) in prefs)
 						first.Set(first.Type("PlayerPrefsAdapter"), name, value);
 				}
@@ -30,12 +30,6 @@ namespace Game.Tests
 		static object Prefs(GameRun run, string name) => run.Get(run.Type("PlayerPrefsAdapter"), name);
 
 		static bool Vip(GameRun run) => (bool)run.Get(run.Type("VIP"), "IsVIPAccount");
-
-		static GameRun Pay(GameRun run)
-		{
-			run.Set(run.Get(run.Type("AndroidInAppPurchaseManager"), "Instance"), "PaymentResponder", (Func<string, bool>)(sku => true));
-			return run;
-		}
 
 		[Fact]
 		public void ClaimUnlocksTheNextDunkSavesItAndSchedulesItsNotification()
@@ -85,7 +79,7 @@ namespace Game.Tests
 		{
 			using var run = Start();
 			if (paid)
-				Pay(run);
+				run.Pay();
 			string shown = run.Do("click VIP", "click BuyVIP", "wait 0.5", "screen");
 			Assert.Contains(paid ? "Purchase com.telrenex.mascotdunks.noads: Purchase successful." : "Purchase com.telrenex.mascotdunks.noads: User canceled.", shown);
 			Assert.DoesNotContain("LOADING", shown);
@@ -134,7 +128,7 @@ namespace Game.Tests
 		[Fact]
 		public void BackClosesTheOverlaysThenQuitsAfterFlushingNotificationsAndAnalytics()
 		{
-			using var run = Pay(Start());
+			using var run = Start().Pay();
 			run.Do("click NoAds", "wait 0.5"); // logs a purchase event to analytics
 			Assert.DoesNotContain("OptionsScene", run.Do("click Options", "back", "screen"));
 			Assert.DoesNotContain("VIPExplainScene", run.Do("click VIP", "back", "screen"));

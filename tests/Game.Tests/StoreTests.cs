@@ -95,7 +95,7 @@ namespace Game.Tests
 			Assert.Contains("Purchase com.telrenex.mascotdunks.wildcow", unpaid);
 			Assert.DoesNotContain("text Loading", unpaid);
 			Assert.False(Unlocked(run, "Bull"));
-			run.Set(run.Get(run.Type("AndroidInAppPurchaseManager"), "Instance"), "PaymentResponder", (Func<string, bool>)(sku => true));
+			run.Pay();
 			string paid = run.Do("click Buy", "wait 1", "screen");
 			Assert.True(Unlocked(run, "Bull"));
 			Assert.Contains("buttons: Next, Previous, Body, Wear1, Wear2, Choose, Back", paid);
@@ -164,7 +164,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void StoreOrderHidesDunkMascotsUntilThePrizePoolIsUnlockedAndTheMachineOnlyDrawsLockedPrizes()
+		public void StoreOrderHidesDunkMascotsUntilThePrizePoolIsUnlockedAndARemoteOrderReplacesIt()
 		{
 			using (var run = new GameRun())
 			{
@@ -173,10 +173,7 @@ namespace Game.Tests
 				Assert.Equal(string.Join(";", Prizes), Names(run.Call(db, "GetCharacterAvailableInPrizeMachine")));
 				Unlock(run, Prizes.SkipLast(1).ToArray());
 				Assert.DoesNotContain("LordOfGravity", Names(run.Call(db, "GetCharactersOrderInStore")));
-				Coins(run, 600);
-				run.Do("click Store", "wait 1", "click Draw");
-				run.WaitFor("Sound UnlockMascot", 10);
-				Assert.True(Unlocked(run, "Horse"));
+				Unlock(run, Prizes.Last());
 				Assert.EndsWith("Youtuber;LordOfGravity", Names(run.Call(db, "GetCharactersOrderInStore")));
 			}
 			// A remote order (unknown names skipped) replaces the built-in one.

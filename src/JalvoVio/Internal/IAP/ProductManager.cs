@@ -37,13 +37,9 @@ namespace JalvoVio.Internal.IAP
                 m_observers[productName].Remove(observer);
         }
 
-        // Only money purchases exist here: there is no coin wallet to pay from.
         public void RequestPurchase(string productName, E_Currency currency, int price)
         {
-            if (currency == E_Currency.Money)
-                m_productStoreManager.PurchaseProduct(productName);
-            else
-                Notify(productName, o => o.OnPurchaseFailed(new ProductInfo(productName), E_FailReason.NoMoney));
+            m_productStoreManager.PurchaseProduct(productName);
         }
 
         public void RequestRestore()
