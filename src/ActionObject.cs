@@ -36,7 +36,7 @@ public class ActionObject : MonoBehaviour
 		model = Instantiate(prefab, transform);
 		transform.localScale = Vector3.one;
 		model.transform.localScale = Vector3.one;
-		model.transform.position = Vector3.zero;
+		model.transform.localPosition = Vector3.zero;
 
 		transform.GetChild(0).gameObject.SetActive(false);
 	}

@@ -86,7 +86,7 @@ public class ActionObjectsController : CurrentActionObject
         List<ActionObject> actionObjectsToUpdate = new List<ActionObject>();
         for (int currentOffset = -1; currentOffset <= 1; ++currentOffset)
         {
-            if (currentActionObjectIndex + currentOffset >= 0)
+            if (currentActionObjectIndex + currentOffset >= 0 && currentActionObjectIndex + currentOffset < actionObjects.Count)
             {
                 actionObjectsToUpdate.Add(GetCurrentActionObject(currentOffset));
             }

@@ -22,7 +22,7 @@ public class BasketActionObject : ActionObject
         PlayerStateManager.OnPlayerStateChanged += OnStateChanged;
     }
 
-    ~BasketActionObject()
+    private void OnDestroy()
     {
         PlayerStateManager.OnPlayerStateChanged -= OnStateChanged;
     }

@@ -26,7 +26,7 @@ public class BoneFollower : MonoBehaviour, BoneMove
     private void Refresh()
     {
         lastPosition = currentPosition;
-        currentPosition = skeleton.Skeleton.FindBone(AnimationBones.Ball).GetWorldPosition(skeleton.transform);
+        currentPosition = skeleton.Skeleton.FindBone(bone).GetWorldPosition(skeleton.transform);
     }
 
     public Vector3 GetCurrentPosition()

@@ -33,7 +33,7 @@ public class CustomFontText : MonoBehaviour {
 
 	/// <summary>
 	/// Pairs a letter image with its outline image so both move together; outline stays null when
-	/// the font has no outlines.
+	/// the font has no outlines or the character no outline sprite.
 	/// </summary>
 	public class SpawnedLetter {
 		public Image letter;
@@ -174,10 +174,10 @@ public class CustomFontText : MonoBehaviour {
 		if (!debug) {
 			ReloadFontDefinition();
 		
-			// The containers must exist before letters are spawned into them; SpawnWaterfalls
-			// already destroys the old children, so ClearLetters mainly resets the list.
-			SpawnWaterfalls();
+			// ClearLetters destroys the old letters with their material copies while they still
+			// exist; the containers must exist before letters are spawned into them.
 			ClearLetters();
+			SpawnWaterfalls();
 
 			if (prop.textValue != null) {
 				DisplayText();
@@ -290,7 +290,7 @@ public class CustomFontText : MonoBehaviour {
 		spawnedLetter.letter.material.SetFloat("_LeanX", lean.x * (spawnedLetter.letter.sprite.texture.height / Def.GetRefHeight()));
 		spawnedLetter.letter.material.SetFloat("_LeanY", lean.y * (spawnedLetter.letter.sprite.texture.width / Def.GetRefWidth()));
 
-		if (def.GetIsOutline())
+		if (def.GetIsOutline() && letterSprites.outline != null)
 		{
 			spawnedLetter.outline = (Instantiate(Def.GetOutlinePrefab(), outlinesWaterfall) as GameObject).GetComponent<Image>();
 			spawnedLetter.outline.sprite = letterSprites.outline;
@@ -312,7 +312,7 @@ public class CustomFontText : MonoBehaviour {
 
 	/// <summary>
 	/// The highlight colour is used only when pressed and not grayscale, black otherwise; outline
-	/// materials are set only when the font defines outlines.
+	/// materials are set only for letters that have an outline.
 	/// </summary>
 	void SetButtonState(bool isHighlight, bool isGrayscale) {
 		
@@ -324,7 +324,7 @@ public class CustomFontText : MonoBehaviour {
 			var val = isGrayscale ? 1 : 0;
 			letter.letter.material.SetFloat("_Grayscale", val);
 
-			if (def.GetIsOutline()) {
+			if (letter.outline != null) {
 				letter.outline.material.SetColor("_HighlightColor", hColor);
 				letter.outline.material.SetFloat("_Grayscale", val);
 			}
@@ -350,7 +350,7 @@ public class CustomFontText : MonoBehaviour {
 		foreach (var letter in spawnedLetters)
 		{
 			letter.letter.material.SetFloat("_ScaleCounter", counter);
-			if (def.GetIsOutline())
+			if (letter.outline != null)
 			letter.outline.material.SetFloat("_ScaleCounter", counter);
 		}
 	}
@@ -364,10 +364,12 @@ public class CustomFontText : MonoBehaviour {
 			foreach (var letter in spawnedLetters) {
 				if (letter != null) {
 					if (letter.letter != null) {
+						DestroyGameObject(letter.letter.material);
 						DestroyGameObject(letter.letter.gameObject);
 					}
 
 					if (letter.outline != null) {
+						DestroyGameObject(letter.outline.material);
 						DestroyGameObject(letter.outline.gameObject);
 					}
 				}
@@ -380,7 +382,7 @@ public class CustomFontText : MonoBehaviour {
 	/// <summary>
 	/// Play mode defers destruction to the end of the frame; edit mode needs DestroyImmediate.
 	/// </summary>
-	void DestroyGameObject(GameObject gameObject) {
+	void DestroyGameObject(UnityEngine.Object gameObject) {
 		if (gameObject != null) {
 			if (Application.isPlaying) {
 				Destroy(gameObject);

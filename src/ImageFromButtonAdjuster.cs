@@ -19,10 +19,15 @@ public class ImageFromButtonAdjuster : MonoBehaviour
 		image.material = new Material(this.def.GetMaterial());
 	}
 
+	void OnDestroy()
+	{
+		Destroy(this.GetComponent<Image>().material);
+	}
+
 	void Update()
 	{
 		var material = this.GetComponent<Image>().material;
 		material.SetColor("_HighlightColor", button.IsInteractable() && button.IsHighlight ? def.GetHighlightColor() : Color.black);
-		material.SetFloat("_Grayscale", button.IsInteractable() ? 0 : 1);
+		material.SetFloat("_Grayscale", button.IsInteractable() ? 0 : def.GetGrayscaleFactor());
 	}
 }

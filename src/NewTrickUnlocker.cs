@@ -201,6 +201,8 @@ public class NewTrickUnlocker : MonoBehaviour
         if (!AreAllTricksUnlocked())
         {
             TrickInfo trickInfo = TricksDB.Instance.GetFirstNotUnlockedTrick();
+            if (trickInfo == null)
+                return;
             string dunkName = PrepareDunkName(trickInfo.DunkNameString);
             LocalNotificationAdapter.Instance.ScheduleMascotNotification(dunkName, (int)TimeSpanToNextTrick.TotalSeconds);
         }
@@ -324,7 +326,7 @@ public class NewTrickUnlocker : MonoBehaviour
             timeToNextTrickText.Refresh();
         }
 
-        if (dunkName.Text != newTrickInfo.DunkNameString)
+        if (newTrickInfo != null && dunkName.Text != newTrickInfo.DunkNameString)
         {
             dunkName.SetText(newTrickInfo.DunkNameString);
         }

@@ -85,6 +85,13 @@ public class PlayerController : MonoBehaviour, PlayerInputListener
     Restart();
   }
 
+  private void OnDestroy()
+  {
+    PlayerStateManager.OnPlayerStateChanged -= OnStateChanged;
+    playerCrash.Dispose();
+    moveManager.Dispose();
+  }
+
   public Action GetOnNewSectionEnterCallback()
   {
     return moveManager.OnNewSectionEnter;

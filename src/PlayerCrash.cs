@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-public class PlayerCrash
+public class PlayerCrash : IDisposable
 {
   private Action onPlayerCrash;
 
@@ -11,7 +11,7 @@ public class PlayerCrash
     PlayerStateManager.OnPlayerStateChanged += OnStateChanged;
   }
 
-  ~PlayerCrash()
+  public void Dispose()
   {
     PlayerStateManager.OnPlayerStateChanged -= OnStateChanged;
   }

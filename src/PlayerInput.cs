@@ -15,6 +15,11 @@ public class PlayerInput : MonoBehaviour
     PlayerStateManager.OnPlayerStateChanged += OnStateChanged;
   }
 
+  private void OnDestroy()
+  {
+    PlayerStateManager.OnPlayerStateChanged -= OnStateChanged;
+  }
+
   private void Update()
   {
     if (IsEnable && !internalBLock)

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public class PlayerMoveManager
+public class PlayerMoveManager : IDisposable
 {
     public delegate float GetDunkFactorDelegate(Vector2 position);
 
@@ -36,7 +36,7 @@ public class PlayerMoveManager
         PlayerStateManager.OnPlayerStateChanged += OnPlayerStateChanged;
     }
 
-    ~PlayerMoveManager()
+    public void Dispose()
     {
         PlayerStateManager.OnPlayerStateChanged -= OnPlayerStateChanged;
     }

@@ -39,7 +39,7 @@ public class RagdollController : MonoBehaviour
         ballBone.Init (skeleton, AnimationBones.Ball);
     }
 
-    ~RagdollController ()
+    private void OnDestroy()
     {
         PlayerStateManager.OnPlayerStateChanged -= OnStateChanged;
     }

@@ -16,7 +16,7 @@ public class RatioScaler : RatioAdjuster {
         if (!initialised) Init();
         Vector2 _newScale = Vector2.Lerp(scale16_9, CommonMethods.Vector3Multiply(scale16_9, new Vector2(scale4_3, scale4_3)), CommonMethods.IsPortrait() ? CommonMethods.GetRatioFactor(false) : 0);
 
-        transform.localScale = _newScale;
+        transform.localScale = new Vector3(_newScale.x, _newScale.y, 1);
 
         RefreshLeaningObjects();
     }

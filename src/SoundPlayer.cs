@@ -20,6 +20,11 @@ public class SoundPlayer : MonoBehaviour
         InstantiateAudioSources();
     }
 
+    private void OnDestroy()
+    {
+        OnSFXChanged -= OnSFXChangedAction;
+    }
+
     private void Update()
     {
         foreach (var soundType in scheduledSoundTypes)

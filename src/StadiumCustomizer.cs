@@ -76,7 +76,7 @@ public class StadiumCustomizer : MonoBehaviour, StadiumInfo
     {
         var score = GetNormalizedScore();
         var nextStadiumScore = GetNextStadiumScore() - 1;
-        return score == nextStadiumScore || sessionInfo.SessionScore == GetAllStadiumsLenght() - 1;
+        return score == nextStadiumScore || score == GetAllStadiumsLenght() - 1;
     }
 
     private bool IsNewStadiumAvailable()

@@ -21,6 +21,7 @@ public class StoreIAPPanel : MonoBehaviour
     scroll.Refresh();
     IAPManager iap = IAPManager.GetInstance();
     var iapName = IAPGameImplementation.GetProductNameFromMascot(currentSelectedCharacter.SelectedCharacterType);
+    IAPManager.OnPurchased -= OnInAppPurchased;
     IAPManager.OnPurchased += OnInAppPurchased;
     iap.SetLoadingObject(loading);
     iap.BuyProduct(iapName);
@@ -29,6 +30,11 @@ public class StoreIAPPanel : MonoBehaviour
   private void OnInAppPurchased()
   {
     scroll.Refresh();
+    IAPManager.OnPurchased -= OnInAppPurchased;
+  }
+
+  private void OnDestroy()
+  {
     IAPManager.OnPurchased -= OnInAppPurchased;
   }
 

@@ -26,7 +26,7 @@ public class Timer : MonoBehaviour {
         this.duration = duration;
         this.reversed = reversed;
 
-        slider.value = 0;
+        slider.value = GetSliderValue(0);
     }
 
     public void StartCountdown() {

@@ -38,7 +38,7 @@ public class TutorialSelector : MonoBehaviour
 
     public void Run()
     {
-        if (ShouldFireTutorial())
+        if (ShouldFireTutorial() && currentTutorial != null)
             currentTutorial.tutorialItem.Run();
         else
             Destroy(gameObject);
@@ -52,7 +52,7 @@ public class TutorialSelector : MonoBehaviour
 
     public Tutorial GetTutorial()
     {
-        return currentTutorial.tutorialItem;
+        return currentTutorial != null ? currentTutorial.tutorialItem : null;
     }
 
     [System.Serializable]

@@ -42,6 +42,11 @@ public class TutorialV1 : Tutorial
             step.visualObject.SetActive(false);
     }
 
+    private void OnDestroy()
+    {
+        PlayerController.OnJumpFromTrampoline -= OnJumpFromTrampoline;
+    }
+
     public override void Run()
     {
         base.Run();
@@ -138,7 +143,9 @@ public class TutorialV1 : Tutorial
 
         nextStepIndex++;
 
-        nextStep = steps[nextStepIndex];
+        // An odd last step has no partner: it stays nextStep, so its button ends the tutorial.
+        if (nextStepIndex < steps.Count)
+            nextStep = steps[nextStepIndex];
     }
 
     private void ActivateStep(TutorialStep step)

@@ -2,8 +2,8 @@
  * Runs an event-driven tutorial. The first ejector jump disables input and, after firstStepDelay
  * seconds, shows the fall-down screen and pauses time; each trampoline jump does the same for the
  * dunk screen after dunkTutorialDelay. OnButtonClick hides both screens, resumes time and
- * re-enables input. A successful dunk ends the tutorial: it drops the trampoline and dunk
- * handlers, clears IsTutorial and saves the trampoline tutorial as complete.
+ * re-enables input. A successful dunk ends the tutorial: it drops the ejector, trampoline and
+ * dunk handlers, clears IsTutorial and saves the trampoline tutorial as complete.
  */
 using UnityEngine;
 using System.Collections;
@@ -67,6 +67,7 @@ public class TutorialV2 : Tutorial
 
     private void EndTutorial()
     {
+        PlayerController.OnJumpFromEjector -= OnJumpFromEjector;
         PlayerController.OnJumpFromTrampoline -= OnJumpFromTrampoline;
         PlayerController.OnDunk -= OnDunk;
 

@@ -69,8 +69,16 @@ namespace Game.Tests
 			Assert.Equal(coins + 1, (int)run.Call(Data(run), "GetCoinsCount"));
 			// The next sections come: two more dunks, then a tap just after the throw falls short of the trampoline.
 			Assert.Matches("Score: 3(.|\\s)*TrickName: TWINE", run.Do(Loop.Concat(Loop).Append("screen").ToArray()));
+			// Passed sections are destroyed with their baskets, which leave the player state event.
+			var handlers = ((Delegate)run.Get(run.Type("PlayerStateManager"), "OnPlayerStateChanged")).GetInvocationList();
+			Assert.DoesNotContain(handlers, h => h.Target != null && h.Target.GetType().Name == "BasketActionObject" && h.Target.Equals(null));
 			run.Do("wait 2.45");
 			Assert.Contains("SectionDeaths / section_2", run.Do("tap", "wait 0.5"));
+			// Six stadiums of five sections: on the second loop, score 59 is the last section of the last stadium.
+			var stadium = Find(run, "StadiumCustomizer");
+			while ((int)run.Get(run.Get(stadium, "sessionInfo"), "SessionScore") < 59)
+				run.Call(run.Get(stadium, "sessionInfo"), "AddScore");
+			Assert.True((bool)run.Call(stadium, "IsLastSectionOnStadium"));
 		}
 
 		[Fact]
@@ -127,16 +135,33 @@ namespace Game.Tests
 		[InlineData(1, "V3", 3, "wait 1.1,click TutorialNext,screen,wait 1.1,click TutorialNext,screen,wait 1.1,click TutorialNext,wait 2.5,tap,wait 1.3,tap")]
 		[InlineData(3, "V1", 3, "wait 3.3,screen,tap,click TutorialNext,wait 3.2,screen,tap,click TutorialNext,wait 2.6,tap,wait 1")]
 		[InlineData(6, "V2", 2, "wait 3,screen,click TutorialNext,tap,wait 3,screen,click TutorialNext,tap")]
-		public void TheTutorialShowsItsStepsAndEnds(int seed, string version, int texts, string steps)
+		// V1 without its dunk hint: the odd last step waits at the basket and its button ends the tutorial.
+		[InlineData(3, "V1", 3, "wait 3.3,screen,tap,click TutorialNext,wait 3.2,screen,tap,click TutorialNext,wait 2.6,tap,wait 1", 2)]
+		public void TheTutorialShowsItsStepsAndEnds(int seed, string version, int texts, string steps, int removedStep = -1)
 		{
 			using var run = new GameRun(seed: seed);
+			if (removedStep >= 0)
+				((System.Collections.IList)run.Get(run.Get(run.Get(Find(run, "TutorialSelector"), "currentTutorial"), "tutorialItem"), "steps")).RemoveAt(removedStep);
 			string shown = run.Do("click Start", "screen");
 			Assert.False((bool)Prefs(run, "TrampolinesTutorialComplete"));
 			shown += run.Do((steps + ",screen").Split(','));
 			Assert.Equal(texts, Regex.Matches(shown, "TutorialText: " + version + ":.*").Select(m => m.Value).Distinct().Count());
 			Assert.DoesNotMatch("TutorialText: (?!" + version + ")", shown);
+			Assert.DoesNotContain("Exception", shown);
 			Assert.Contains("text Score: 1", shown);
 			Assert.True((bool)Prefs(run, "TrampolinesTutorialComplete"));
+			Assert.False((bool)run.Get(run.Type("Tutorial"), "IsTutorial"));
+		}
+
+		[Fact]
+		public void ATutorialPickedButMissingFromTheListGivesNoTutorialAndRunsNone()
+		{
+			using var run = new GameRun();
+			var selector = Find(run, "TutorialSelector");
+			((System.Collections.IList)run.Get(selector, "tutorials")).Clear();
+			run.Call(selector, "Init", new object[] { null });
+			Assert.Null(run.Call(selector, "GetTutorial"));
+			run.Call(selector, "Run");
 			Assert.False((bool)run.Get(run.Type("Tutorial"), "IsTutorial"));
 		}
 

@@ -48,6 +48,14 @@ namespace Game.Tests
 			Assert.Contains("text UnlockedDunks: 4/8", screen);
 			Assert.Matches("TimeToNextDunk: 0:04:5", screen);
 			Assert.Matches("Notification scheduled #1 in 86400 s: .*Backflip", again.Do("pause"));
+			// With the wait over but no next dunk in the database, the menu shows the all-unlocked skin.
+			var infos = (System.Collections.IList)again.Get(again.Get(again.Type("TricksDB"), "Instance"), "dunkInfos");
+			infos.Remove(System.Linq.Enumerable.Single(System.Linq.Enumerable.Cast<object>(infos), i => again.Get(i, "Type").ToString() == "Backflip"));
+			again.Set(again.Type("UnityEngine.Object").GetMethod("FindObjectOfType", Type.EmptyTypes).MakeGenericMethod(again.Type("NewTrickUnlocker")).Invoke(null, null),
+				"lastTrickUnlockedTime", DateTime.MinValue);
+			string none = again.Do("resume", "wait 0.5", "pause", "screen");
+			Assert.DoesNotContain("Exception", none);
+			Assert.Contains("text Soon: NEW DUNKS SOON", none);
 		}
 
 		// A first run (seed 1: tutorial V3) through its three slides to a crash without a tap: no continue while

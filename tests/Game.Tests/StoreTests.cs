@@ -137,6 +137,8 @@ namespace Game.Tests
 			Assert.Contains("text DunksCount: 29/30", short1);
 			Assert.Contains("text DunksNeeded: SCORE 30", short1);
 			Assert.DoesNotContain("ClaimDunks", short1);
+			// Coming from the locked YouTube mascot, its panel goes.
+			Assert.DoesNotMatch("buttons: .*Youtube", run.Do("click Previous", "wait 0.5", "click Next", "wait 0.5", "screen"));
 			run.Set(run.Type("PlayerPrefsAdapter"), "DunksCountForCharactersUnlocking", 30);
 			Assert.Contains("text DunksCount: 30/30", run.Do("back", "wait 1", "click Store", "wait 1", "click ScrollToNew", "wait 1", "screen"));
 			Assert.Contains("text AllUnlocked: NEW MASCOTS SOON", run.Do("click ClaimDunks", "wait 0.5", "screen"));
