@@ -1,6 +1,7 @@
 using UnityEngine;
 using CrossPromoSimpleJSON;
 using UnityEngine.UI;
+using System.Text.RegularExpressions;
 
 [RequireComponent(typeof(GoogleTagEditorMode))]
 public class GTMLoaderJSON : MonoBehaviour
@@ -55,12 +56,14 @@ public class GTMLoaderJSON : MonoBehaviour
     {
         string input = node["parameter"][0]["value"].Value;
         input = input.Replace("\n", string.Empty);
-        string[] values = input.Split(',');
+        string[] values = Regex.Split(input, ",(?=(?:[^']*'[^']*')*[^']*$)");
 
         for (int j = 0; j < values.Length; j++)
         {
             values[j] = values[j].Trim(new char[] { ' ', '{', '}' });
-            string[] pair = values[j].Split(':');
+            string[] pair = values[j].Split(new char[] { ':' }, 2);
+            if (pair.Length < 2)
+                continue;
 
             for (int j2 = 0; j2 < pair.Length; j2++)
             {
@@ -80,12 +83,14 @@ public class GTMLoaderJSON : MonoBehaviour
         JSONNode variations = GetNodeWhere(parameter, "key", "variations");
         string input = variations["list"][0]["map"][1]["value"].Value;
         input = input.Replace("\n", string.Empty);
-        string[] values = input.Split(',');
+        string[] values = Regex.Split(input, ",(?=(?:[^']*'[^']*')*[^']*$)");
 
         for (int j = 0; j < values.Length; j++)
         {
             values[j] = values[j].Trim(new char[] { ' ', '{', '}' });
-            string[] pair = values[j].Split(':');
+            string[] pair = values[j].Split(new char[] { ':' }, 2);
+            if (pair.Length < 2)
+                continue;
 
             for (int j2 = 0; j2 < pair.Length; j2++)
             {

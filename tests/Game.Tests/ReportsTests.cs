@@ -139,16 +139,17 @@ namespace Game.Tests
 			string json = "{\"containerVersion\":{\"variable\":[" +
 				"{\"name\":\"AdTimeBetweenAds\",\"type\":\"c\",\"parameter\":" + Param("30") + "}," +
 				"{\"name\":\"Page\",\"type\":\"u\",\"parameter\":" + Param("x") + "}," +
-				"{\"name\":\"Defaults\",\"type\":\"vc\",\"parameter\":" + Param("{'MascotPrices':'1;2',\\n 'EnableNotifications':'true'}") + "}," +
+				"{\"name\":\"Defaults\",\"type\":\"vc\",\"parameter\":" + Param("{'MascotPrices':'1;2',\\n 'CrossPromoLink':'http://127.0.0.1:8/a,b', 'x', 'EnableNotifications':'true',\\n}") + "}," +
 				"{\"name\":\"Exp\",\"type\":\"gae\",\"parameter\":[{\"type\":\"TEMPLATE\",\"key\":\"experimentId\",\"value\":\"7\"}," +
 				"{\"type\":\"LIST\",\"key\":\"variations\",\"list\":[{\"type\":\"MAP\",\"map\":[{\"key\":\"weight\",\"value\":\"50\"}," +
-				"{\"key\":\"value\",\"value\":\"{'expKey':'A', 'TopRecordValues':'60;80'}\"}]}]}]}]}}";
+				"{\"key\":\"value\",\"value\":\"{'expKey':'A', 'TopRecordValues':'60,80', 'CountryURL':'http://h:1/c',}\"}]}]}]}]}}";
 			var go = new GameObject("GTM");
 			var editor = go.AddComponent<GoogleTagEditorMode>();
 			editor.jsonFile = new TextAsset(json);
 			editor.editorValues = new List<GoogleTagEditorMode.Value> { new GoogleTagEditorMode.Value { key = "old", value = "1" } };
 			go.AddComponent<GTMLoaderJSON>().Reload();
-			Assert.Equal("AdTimeBetweenAds=30 MascotPrices=1;2 EnableNotifications=true expKey=A TopRecordValues=60;80 Container Version=-1 expKey=",
+			Assert.Equal("AdTimeBetweenAds=30 MascotPrices=1;2 CrossPromoLink=http://127.0.0.1:8/a,b EnableNotifications=true " +
+				"expKey=A TopRecordValues=60,80 CountryURL=http://h:1/c Container Version=-1 expKey=",
 				string.Join(" ", editor.editorValues.Select(v => v.key + "=" + v.value)));
 		}
 
