@@ -17,13 +17,13 @@ public class GTMLoaderJSON : MonoBehaviour
 
     private void LoadJSON()
     {
+        GTM.editorValues.Clear();
+
         if (GTM.jsonFile == null || GTM.jsonFile.text.Length < 1)
         {
             Debug.LogError("JSON file doesn't exist or it's empty");
             return;
         }
-
-        GTM.editorValues.Clear();
 
         JSONNode root = JSON.Parse(GTM.jsonFile.text);
         JSONNode macros = root["containerVersion"]["variable"];
