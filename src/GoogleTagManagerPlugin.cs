@@ -104,7 +104,7 @@ public class GoogleTagManagerPlugin : Singleton<GoogleTagManagerPlugin>
                     LoadContainer();
 
                     //check if the container had any experiment defined
-                    tempExpKey = GetString("expKey", true);
+                    tempExpKey = GetString("expKey", true) ?? string.Empty;
 
                     //the container had defined some experment
                     if (tempExpKey.Length > 0)
