@@ -48,6 +48,9 @@ public class PrefsStack {
         string data = PrefsData;
 
         data = data.TrimEnd(';');
+        if (data.Length == 0) {
+            return;
+        }
         string[] elements = data.Split(';');
 
         foreach (var element in elements) {

@@ -115,6 +115,7 @@ namespace Game.Tests
 				data.GetType().GetMethod("Unlock", new[] { bull.GetType() }).Invoke(data, new[] { bull });
 				run.Call(data, "SetCharacterColorIndex", bull, Enum.Parse(run.Type("CharacterColors"), "Wear1Color"), 3);
 				run.Do("wait 1", "click Claim", "click Options", "wait 0.5", "click SFX", "click Back");
+				run.Call(Activator.CreateInstance(run.Type("PrefsStack"), "Stack"), "Push", "a");
 			}
 			using (var run = new GameRun(dir))
 			{
@@ -127,6 +128,10 @@ namespace Game.Tests
 				Assert.Equal(3, run.Call(data, "GetCharacterColorIndex", bull, Enum.Parse(run.Type("CharacterColors"), "Wear1Color")));
 				Assert.True((bool)run.Call(data, "IsDunkUnlocked", Enum.Parse(run.Type("DunkType"), "Tomahawk")));
 				Assert.False((bool)run.Get(run.Type("PlayerPrefsAdapter"), "SFX"));
+				object stack = Activator.CreateInstance(run.Type("PrefsStack"), "Stack");
+				Assert.Equal("a", run.Call(stack, "Peek"));
+				run.Call(stack, "Pop");
+				Assert.Equal("", Pref(run, "Stack"));
 			}
 			string prefs = Path.Combine(dir, "PlayerPrefs.json");
 			var all = JsonNode.Parse(File.ReadAllText(prefs)).AsObject();
