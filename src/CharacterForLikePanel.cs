@@ -55,6 +55,7 @@ public class CharacterForLikePanel : MonoBehaviour
 
   private IEnumerator OpenFacebookPage()
   {
+    leftApp = false;
     Application.OpenURL("fb://page/000000000000000");
     yield return new WaitForSeconds(1);
     if (leftApp)

@@ -109,7 +109,7 @@ namespace Game.Tests
 			using var run = new GameRun();
 			run.Do("click Store", "wait 1");
 			Assert.Contains("text Mascot: ORANGE", run.Do(Next(7).Append("screen").ToArray()));
-			string like = run.Do("click Like", "wait 1.5");
+			string like = run.Do("pause", "resume", "click Like", "wait 1.5");
 			Assert.Contains("fb://page/000000000000000", like);
 			Assert.Contains("https://www.facebook.com/example-game-page", like);
 			run.Do("pause");
