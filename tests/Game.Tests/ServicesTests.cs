@@ -253,7 +253,12 @@ namespace Game.Tests
 				LogEvent(run, "pack" + i);
 				run.Call(analytics, "PushAllEvents");
 			}
+			// Opted out: no event is kept, so no pack comes of it.
+			run.Call(analytics, "SetOptOut", true);
+			LogEvent(run, "opted-out");
+			run.Call(analytics, "PushAllEvents");
 			Assert.Equal(6, run.Call(instance, "GetNumberOfWaitingPacks"));
+			run.Call(analytics, "SetOptOut", false);
 			object uploader = run.Type("UnityEngine.Component").GetMethod("GetComponent", new[] { typeof(Type) })
 				.Invoke(instance, new object[] { run.Type("SelbeDor.MicroAnalytics.EventUploader") });
 			// The uploader the game uses where no native one runs: its retry waits (10 s after a failure) pass at 20x.

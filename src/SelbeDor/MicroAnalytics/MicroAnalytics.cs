@@ -97,12 +97,20 @@ namespace SelbeDor.MicroAnalytics
 
         public static void LogEvent(string category, string action, string label, Dictionary<string, object> dictionary = null)
         {
+            if (isOptOut)
+            {
+                return;
+            }
             CreateEvent(category, action, label, dictionary);
             Instance.Save();
         }
 
         public static void LogEvent(string category, string action, string label, float value, Dictionary<string, object> dictionary = null)
         {
+            if (isOptOut)
+            {
+                return;
+            }
             CreateEvent(category, action, label, value, dictionary);
             Instance.Save();
         }
@@ -132,6 +140,10 @@ namespace SelbeDor.MicroAnalytics
 
         public static void LogEvent(string category, string action, Dictionary<string, object> dictionary = null)
         {
+            if (isOptOut)
+            {
+                return;
+            }
             CreateEvent(category, action, dictionary);
             Instance.Save();
         }
