@@ -2,8 +2,8 @@
  * Shows the selected game's full-screen image and turns taps into a store visit or a close.
  * LoadFullScreenAds rechecks CustomAdsManager.CanShowAds; SetImage then loads the cached JPEG,
  * crops its width to the screen shape, activates the content, sets IsCustomAdShowing and logs a
- * view. A close, a store visit or a failed check ends by asking PlayFabSceneManager to load the
- * game scene in the next frame.
+ * view. A close, a store visit, a failed check or a failed image load ends by asking
+ * PlayFabSceneManager to load the game scene in the next frame.
  */
 using CrossPromoSimpleJSON;
 using System;
@@ -110,11 +110,12 @@ public class FullScreenCustomAdsManager : MonoBehaviour
         }
         catch (Exception ex)
         {
-            // Any failure, such as a missing file or bad image data, hides this object and leaves
-            // isImmageLoaded false, so StartGameOrStore ignores taps.
+            // Any failure, such as a missing file or bad image data, hides this object, leaves
+            // isImmageLoaded false, so StartGameOrStore ignores taps, and goes on to the game scene.
             isImmageLoaded = false;
             gameObject.SetActive(false);
             Debug.Log("CrossPromo: not able " + ex.Message);
+            playFabSceneManager.LoadGameSceneInNextFrame();
         }
     }
 
