@@ -77,6 +77,10 @@ namespace SelbeDor.MicroAnalytics
 
         public void BeforeQuit()
         {
+            if (!isEnabled)
+            {
+                return;
+            }
             MicroAnalytics.PushAllEvents();
             TrySendPacket(true);
             
