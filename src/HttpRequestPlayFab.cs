@@ -68,6 +68,7 @@ public class HttpRequestPlayFab : MonoBehaviour
                 p_errorMessage = m_wwwRequest.error;
                 p_error = RequestError.OTHER;
                 p_loading = false;
+                m_wwwRequest.Dispose();
                 m_wwwRequest = null;
                 p_fileData = null;
                 OnRequestFinished();
@@ -78,6 +79,7 @@ public class HttpRequestPlayFab : MonoBehaviour
                 // p_fileData null.
                 p_errorMessage = "REQUEST EMPTY RESPONSE";
                 p_loading = false;
+                m_wwwRequest.Dispose();
                 m_wwwRequest = null;
                 p_fileData = null;
                 p_error = RequestError.EMPTY_RESPONSE;
@@ -99,6 +101,7 @@ public class HttpRequestPlayFab : MonoBehaviour
                     p_errorMessage = ex.Message;
                     p_error = RequestError.OTHER;
                 }
+                m_wwwRequest.Dispose();
                 m_wwwRequest = null;
                 OnRequestFinished();
             }
@@ -116,11 +119,13 @@ public class HttpRequestPlayFab : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts a GET, or a POST when a form is given. Any request still pending is replaced, and its
-    /// callback will not fire.
+    /// Starts a GET, or a POST when a form is given. Any request still pending is disposed and
+    /// replaced, and its callback will not fire.
     /// </summary>
     public void SendRequest(string url, float timeout = 60f, WWWForm form = null)
     {
+        if (m_wwwRequest != null)
+            m_wwwRequest.Dispose();
         m_timeout = timeout;
         p_error = RequestError.NONE;
         p_errorMessage = null;
