@@ -19,6 +19,10 @@ public class InstalledAppsReporter : MonoBehaviour {
 			PlayerPrefs.SetInt(prefsKey,1);
 		}
 	}
+
+	private void OnDestroy() {
+		AndroidNativeUtility.OnPackageCheckResult -= OnPackageCheckResult;
+	}
 	
 	void OnPackageCheckResult(AN_PackageCheckResult res) {
 		if(res.IsSucceeded){
