@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class RemoteTimesToUnlockDunk : RemoteData<List<float>>
@@ -17,7 +18,7 @@ public class RemoteTimesToUnlockDunk : RemoteData<List<float>>
         {
             try
             {
-                float timeValue = Single.Parse(time);
+                float timeValue = Single.Parse(time, CultureInfo.InvariantCulture);
                 Data.Add(timeValue);
             }
             catch(Exception)
