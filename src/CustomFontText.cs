@@ -382,12 +382,12 @@ public class CustomFontText : MonoBehaviour {
 	/// <summary>
 	/// Play mode defers destruction to the end of the frame; edit mode needs DestroyImmediate.
 	/// </summary>
-	void DestroyGameObject(UnityEngine.Object gameObject) {
-		if (gameObject != null) {
+	void DestroyGameObject(UnityEngine.Object target) {
+		if (target != null) {
 			if (Application.isPlaying) {
-				Destroy(gameObject);
+				Destroy(target);
 			} else {
-				DestroyImmediate(gameObject);
+				DestroyImmediate(target);
 			}
 		}
 	}

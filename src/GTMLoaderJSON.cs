@@ -6,6 +6,9 @@ using System.Text.RegularExpressions;
 [RequireComponent(typeof(GoogleTagEditorMode))]
 public class GTMLoaderJSON : MonoBehaviour
 {
+    // A comma followed by an even number of quotes, so not inside a quoted value.
+    private static readonly Regex CommaOutsideQuotes = new Regex(",(?=(?:[^']*'[^']*')*[^']*$)");
+
     private GoogleTagEditorMode GTM;
 
     public void Reload()
@@ -56,7 +59,7 @@ public class GTMLoaderJSON : MonoBehaviour
     {
         string input = node["parameter"][0]["value"].Value;
         input = input.Replace("\n", string.Empty);
-        string[] values = Regex.Split(input, ",(?=(?:[^']*'[^']*')*[^']*$)");
+        string[] values = CommaOutsideQuotes.Split(input);
 
         for (int j = 0; j < values.Length; j++)
         {
@@ -83,7 +86,7 @@ public class GTMLoaderJSON : MonoBehaviour
         JSONNode variations = GetNodeWhere(parameter, "key", "variations");
         string input = variations["list"][0]["map"][1]["value"].Value;
         input = input.Replace("\n", string.Empty);
-        string[] values = Regex.Split(input, ",(?=(?:[^']*'[^']*')*[^']*$)");
+        string[] values = CommaOutsideQuotes.Split(input);
 
         for (int j = 0; j < values.Length; j++)
         {

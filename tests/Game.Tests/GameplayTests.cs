@@ -76,8 +76,9 @@ namespace Game.Tests
 			Assert.Contains("SectionDeaths / section_2", run.Do("tap", "wait 0.5"));
 			// Six stadiums of five sections: on the second loop, score 59 is the last section of the last stadium.
 			var stadium = Find(run, "StadiumCustomizer");
-			while ((int)run.Get(run.Get(stadium, "sessionInfo"), "SessionScore") < 59)
-				run.Call(run.Get(stadium, "sessionInfo"), "AddScore");
+			var session = run.Get(stadium, "sessionInfo");
+			while ((int)run.Get(session, "SessionScore") < 59)
+				run.Call(session, "AddScore");
 			Assert.True((bool)run.Call(stadium, "IsLastSectionOnStadium"));
 		}
 
