@@ -20,8 +20,8 @@ public class ActionObjectPhysic : MonoBehaviour
         {
             body.isKinematic = true;
 
-            ShadowDeactivator asd = body.gameObject.AddComponent<ShadowDeactivator>();
-            asd.Init(skeletonAnimation, shadows);
+            ShadowDeactivator shadowDeactivator = body.gameObject.AddComponent<ShadowDeactivator>();
+            shadowDeactivator.Init(skeletonAnimation, shadows);
         }
         foreach(Transform trampoline in boxCollidersFromTrampolinesInAir)
         {
