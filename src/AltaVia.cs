@@ -30,11 +30,11 @@ public class AltaVia : MonoBehaviour
 		Debug.Log ("ISCUSTOM: " + results [0] + " || OnInitialized");
 	}
 
-	private void ReportStaticStatus(string className, string p1, string p2) {
+	private void ReportStaticStatus(string className, string loaded, string notLoaded) {
 		string platformName = className;
 		className = className.ToLower ();
 
-		Dictionary<string, object> statusParams = new Dictionary<string, object> { { "Loaded", p1 }, { "Notloaded", p2 } };
+		Dictionary<string, object> statusParams = new Dictionary<string, object> { { "Loaded", loaded }, { "Notloaded", notLoaded } };
 
 		if ( className.Contains ("admob") ) {
 			MicroAnalytics.LogEvent ("MediationTest", "IronSource_Interstitial_Admob", "StaticStatus", statusParams);
@@ -207,11 +207,11 @@ public class AltaVia : MonoBehaviour
 		Debug.Log ("ISCUSTOMSTATIC: " + results [0] + " || OnStaticClicked");
 	}
 
-	private void ReportRewardStatus(string className, string p1, string p2) {
+	private void ReportRewardStatus(string className, string loaded, string notLoaded) {
 		string platformName = className;
 		className = className.ToLower ();
 
-		Dictionary<string, object> statusParams = new Dictionary<string, object> { { "Loaded", p1 }, { "Notloaded", p2 } };
+		Dictionary<string, object> statusParams = new Dictionary<string, object> { { "Loaded", loaded }, { "Notloaded", notLoaded } };
 
 		if ( className.Contains ("admob") ) {
 			MicroAnalytics.LogEvent ("MediationTest", "IronSource_Rewarded_Admob", "RewardStatus", statusParams);
