@@ -51,12 +51,12 @@ public class EjectorActionObject : ActionObject {
     public Vector2 GetPositionOnTopOfEjector(Vector2 playerPosition, Vector2 playerVelocity) {
         Vector2 leftPoint = leftPointTransform.position;
         Vector2 rightPoint = rightPointTransform.position;
-        LineParameters ejectorTopLine = GetLineParametersWithDirection(playerPosition, playerVelocity);
-        LineParameters playerDirLine = GetLineParametersWithPoints(leftPoint, rightPoint);
-        float a1 = ejectorTopLine.a;
-        float b1 = ejectorTopLine.b;
-        float a2 = playerDirLine.a;
-        float b2 = playerDirLine.b;
+        LineParameters playerDirLine = GetLineParametersWithDirection(playerPosition, playerVelocity);
+        LineParameters ejectorTopLine = GetLineParametersWithPoints(leftPoint, rightPoint);
+        float a1 = playerDirLine.a;
+        float b1 = playerDirLine.b;
+        float a2 = ejectorTopLine.a;
+        float b2 = ejectorTopLine.b;
         float x = (b2 - b1) / (a1 - a2);
         float y = a2 * x + b2;
         return new Vector2(x, y);
