@@ -24,7 +24,7 @@ public class EjectorActionObjectModel : MonoBehaviour {
 
     public void Init(Transform actionObject, float animationLength, float groundPosition) {
         physic.Init(this.SkeletonAnimation, groundPosition);
-        AdjustVisualModel(actionObject, 8f, animationLength, groundPosition);
+        AdjustVisualModel(actionObject, PlayerMoveManager.DEFAULT_RUN_SPEED, animationLength, groundPosition);
     }
 
     private void AdjustVisualModel(Transform actionObject, float runSpeed, float animationLength, float groundPosition) {
