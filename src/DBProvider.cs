@@ -9,13 +9,11 @@ public class DBProvider : MonoBehaviour {
 
 	public static CustomFontDefinition GetCustomFontDefinition(CustomFontText.CustomFontType fontType) {
 
-		var customFontDefinition = Resources.Load<CustomFontDefinition>("DBs/CustomFonts/" + fontType.ToString());
-		return customFontDefinition;
+		return Resources.Load<CustomFontDefinition>("DBs/CustomFonts/" + fontType.ToString());
 	}
 
 	public static ImageFromButtonAdjusterDefinition GetImageFromButtonAdjusterDefinition() {
-		var imageFromButtonAdjusterDefinition = Resources.Load<ImageFromButtonAdjusterDefinition>("DBs/ImageFromButtonAdjuster1");
-		return imageFromButtonAdjusterDefinition;
+		return Resources.Load<ImageFromButtonAdjusterDefinition>("DBs/ImageFromButtonAdjuster1");
 	}
 
 	public static ImageLeanDefinition GetImageLeanDefinition(ImageLean.ImageLeanEnum type) {
@@ -32,7 +30,6 @@ public class DBProvider : MonoBehaviour {
 	}
 
 	public static SoundsDBDefinition GetSoundsDB() {
-		var soundsDB = Resources.Load<SoundsDBDefinition>("DBs/SoundsDB");
-		return soundsDB;
+		return Resources.Load<SoundsDBDefinition>("DBs/SoundsDB");
 	}
 }
