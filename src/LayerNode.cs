@@ -36,16 +36,16 @@ public class LayerNode : MonoBehaviour
     {
         // Offset from startPoint to the pivot; adding it to a target point puts startPoint on that
         // target.
-        Vector3 distFromStartToEnd = transform.position - startPoint.transform.position;
+        Vector3 startToPivot = transform.position - startPoint.transform.position;
         // World point of the screen's bottom-left corner at depth 15 from the background camera;
         // only its x is used. Example: startPoint 2 units left of the pivot, edge x -8 and offset
         // x 1 put the pivot at -5, so startPoint sits at -7.
-        Vector3 bcColBound = bgCamera.ScreenToWorldPoint(new Vector3(0f, 0f, 15f));
+        Vector3 screenBottomLeft = bgCamera.ScreenToWorldPoint(new Vector3(0f, 0f, 15f));
 
-        distFromStartToEnd.x += bcColBound.x + leftDownCorner.x;
-        distFromStartToEnd.y += leftDownCorner.y;
+        startToPivot.x += screenBottomLeft.x + leftDownCorner.x;
+        startToPivot.y += leftDownCorner.y;
 
-        transform.position = distFromStartToEnd;
+        transform.position = startToPivot;
     }
 
     public void SetBehind(LayerNode otherLayer)
