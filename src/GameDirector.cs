@@ -131,10 +131,10 @@ public class GameDirector : MonoBehaviour, IGameSceneDirector, IMainSceneDirecto
 		mainSceneManager.OnOptionsSceneEnter();
 	}
 
-	private void OnVIPExplainLoadedFromMain(VIPExplainSceneManager VIPExplainSceneManager)
+	private void OnVIPExplainLoadedFromMain(VIPExplainSceneManager vipExplainSceneManager)
 	{
-		global::VIPExplainSceneManager.OnEnter -= OnVIPExplainLoadedFromMain;
-		VIPExplainSceneManager.Init(this);
+		VIPExplainSceneManager.OnEnter -= OnVIPExplainLoadedFromMain;
+		vipExplainSceneManager.Init(this);
 		mainSceneManager.OnVIPExplainSceneEnter();
 	}
 
