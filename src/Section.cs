@@ -58,7 +58,7 @@ public class Section : MonoBehaviour {
     }
 
     private Vector3 GetStartPoint() {
-        return actionObjects[0].transform.position - (Vector3.right * TIME_TO_RUN_BEFORE_EJECTOR * 8f);
+        return actionObjects[0].transform.position - (Vector3.right * TIME_TO_RUN_BEFORE_EJECTOR * PlayerMoveManager.DEFAULT_RUN_SPEED);
     }
 
 
