@@ -374,7 +374,7 @@ public class PlayerController : MonoBehaviour, PlayerInputListener
   private static PlayerCollectiveState CollectiveCreatorIsIdle()
   {
     PlayerState[] list = {
-      new PlayerState(),
+      PlayerState.Idle,
     };
     PlayerState[] not = new[] {
       PlayerState.RunBeforeTrick,
