@@ -149,11 +149,11 @@ public class PlayerController : MonoBehaviour, PlayerInputListener
   #region Unity lifecycle
   private void FixedUpdate()
   {
-    Vector2 distance = moveManager.GetPosition(stateManager.GetCurrentState(), transform.position, Time.deltaTime);
-    distance = positionApprover.CheckPosition(distance);
-    CheckCollisionsWithEnvironment(ref distance, transform.position);
+    Vector2 newPosition = moveManager.GetPosition(stateManager.GetCurrentState(), transform.position, Time.deltaTime);
+    newPosition = positionApprover.CheckPosition(newPosition);
+    CheckCollisionsWithEnvironment(ref newPosition, transform.position);
 
-    transform.position = distance;
+    transform.position = newPosition;
   }
   #endregion
 
