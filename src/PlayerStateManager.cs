@@ -3,7 +3,7 @@ public class PlayerStateManager
     public delegate PlayerState GetCurrentStateDelegate ();
     public delegate void PlayerStateChangedDelegate(PlayerState previousState, PlayerState currentState, PlayerCommand command);
 
-    public static PlayerStateChangedDelegate OnPlayerStateChanged = ( PlayerState value, PlayerState pl, PlayerCommand command) => {};
+    public static PlayerStateChangedDelegate OnPlayerStateChanged = ( PlayerState previousState, PlayerState currentState, PlayerCommand command) => {};
 
     private PlayerStateMachine stateMachine;
 
