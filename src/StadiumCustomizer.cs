@@ -224,15 +224,15 @@ public class StadiumCustomizer : MonoBehaviour, StadiumInfo
 
     private void SetBaseFloorTexture(LevelDB.FloorConfig floor)
     {
-        SetTutorialProperties("_BaseTexture", "_RepeatX1", "_RepeatY1", floor);
+        SetFloorProperties("_BaseTexture", "_RepeatX1", "_RepeatY1", floor);
     }
 
     private void SetDestinationFloorTexture(LevelDB.FloorConfig floor)
     {
-        SetTutorialProperties("_DestinationTexture", "_RepeatX2", "_RepeatY2", floor);
+        SetFloorProperties("_DestinationTexture", "_RepeatX2", "_RepeatY2", floor);
     }
 
-    private void SetTutorialProperties(string textureProperty, string tilingXProperty, string tilingYProperty, LevelDB.FloorConfig floor)
+    private void SetFloorProperties(string textureProperty, string tilingXProperty, string tilingYProperty, LevelDB.FloorConfig floor)
     {
         floorMaterial.SetTexture(textureProperty, floor.texture);
         floorMaterial.SetFloat(tilingXProperty, floor.tiling.x);
