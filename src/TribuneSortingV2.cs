@@ -8,7 +8,7 @@ public class TribuneSortingV2 : MonoBehaviour
 {
     void Start()
     {
-        GetComponent<SpriteRenderer>().sortingOrder = v--;
+        GetComponent<SpriteRenderer>().sortingOrder = nextSortingOrder--;
     }
-    static int v = 200;
+    static int nextSortingOrder = 200;
 }
