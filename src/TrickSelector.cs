@@ -94,8 +94,7 @@ public class TrickSelector : MonoBehaviour, CurrentTrickProvider
             probabilitiesList.Add(probability);
         }
 
-        int randomIndex = GetRandomIndex(probabilitiesList, propabilitiesSum);
-        return randomIndex;
+        return GetRandomIndex(probabilitiesList, propabilitiesSum);
     }
 
     static float GetProbability(List<TrickRange> trickRanges, int order)
