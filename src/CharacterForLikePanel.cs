@@ -69,10 +69,10 @@ public class CharacterForLikePanel : MonoBehaviour
     fbCoroutine = null;
   }
 
-  void OnApplicationPause(bool isReturning)
+  void OnApplicationPause(bool paused)
   {
     leftApp = true;
-    if (!isReturning && wasClicked)
+    if (!paused && wasClicked)
     {
       Reward();
     }
