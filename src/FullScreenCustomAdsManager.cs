@@ -82,8 +82,8 @@ public class FullScreenCustomAdsManager : MonoBehaviour
                 float prevScaleY = rt.height;
                 rt.height = Mathf.Min(rt.height, rt.width * 1.777777f);
                 adsImage.transform.localScale = adsImage.transform.localScale.ChangeY(rt.height / prevScaleY);
-                float bbb = backButton.localScale.y / adsImage.transform.localScale.y;
-                backButton.localScale = backButton.localScale.ChangeY(bbb);
+                float backButtonScaleY = backButton.localScale.y / adsImage.transform.localScale.y;
+                backButton.localScale = backButton.localScale.ChangeY(backButtonScaleY);
 
             }
 
