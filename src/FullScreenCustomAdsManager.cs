@@ -79,9 +79,9 @@ public class FullScreenCustomAdsManager : MonoBehaviour
             {
                 Rect rt = adsImage.GetComponent<RectTransform>().rect;
                 height = Mathf.Min(height, width * 1.777777f);
-                float prevScaleY = rt.height;
+                float prevHeight = rt.height;
                 rt.height = Mathf.Min(rt.height, rt.width * 1.777777f);
-                adsImage.transform.localScale = adsImage.transform.localScale.ChangeY(rt.height / prevScaleY);
+                adsImage.transform.localScale = adsImage.transform.localScale.ChangeY(rt.height / prevHeight);
                 float backButtonScaleY = backButton.localScale.y / adsImage.transform.localScale.y;
                 backButton.localScale = backButton.localScale.ChangeY(backButtonScaleY);
 
