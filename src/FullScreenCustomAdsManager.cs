@@ -149,7 +149,7 @@ public class FullScreenCustomAdsManager : MonoBehaviour
 
     private bool IsPortrait()
     {
-        return (float)Screen.height > (float)Screen.width;
+        return Screen.height > Screen.width;
     }
 
     public void StartGameOrStore()
