@@ -126,8 +126,6 @@ public class FullScreenCustomAdsManager : MonoBehaviour
     /// </summary>
     public float RatioFactor()
     {
-        float factor = 0;
-
         float ratio = 0;
 
         float minRatio = 0.5625f;
@@ -141,10 +139,7 @@ public class FullScreenCustomAdsManager : MonoBehaviour
         float ratioRange = maxRatio - minRatio;
         float currentRatio = ratio - minRatio;
 
-        factor = currentRatio / ratioRange;
-
-
-        return factor;
+        return currentRatio / ratioRange;
     }
 
     private bool IsPortrait()
