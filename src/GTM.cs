@@ -52,10 +52,10 @@ public class RemoteECPM : MonoBehaviour
     {
         SubscribeReporters();
 
-        var date = DateTime.UtcNow - PlayerPrefsAdapter.EcpmDownloadedDate;
-        if (date.TotalSeconds > ONE_DAY / 2) //12h
+        var sinceDownload = DateTime.UtcNow - PlayerPrefsAdapter.EcpmDownloadedDate;
+        if (sinceDownload.TotalSeconds > ONE_DAY / 2) //12h
         {
-            Debug.Log("ECPM: Start to download ECPM ; seconds from last downloading :  " + date.TotalSeconds);
+            Debug.Log("ECPM: Start to download ECPM ; seconds from last downloading :  " + sinceDownload.TotalSeconds);
             countryRequest.SendRequest(GTMParameters.CountryURL);        
         }
     }
