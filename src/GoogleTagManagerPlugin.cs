@@ -62,8 +62,8 @@ public class GoogleTagManagerPlugin : Singleton<GoogleTagManagerPlugin>
         bool NewPlayer = (!PlayerPrefs.HasKey("GTM_OLD_PLAYER"));
         PushValueToDataLayer("IsNewPlayer", NewPlayer.ToString());
 
-        bool HadAnyExp = (!PlayerPrefs.HasKey("GTM_HAD_EXP"));
-        PushValueToDataLayer("NeverHadExp", HadAnyExp.ToString());
+        bool NeverHadExp = (!PlayerPrefs.HasKey("GTM_HAD_EXP"));
+        PushValueToDataLayer("NeverHadExp", NeverHadExp.ToString());
 
         LoadContainer();
 
