@@ -123,14 +123,14 @@ public class GTMLoaderJSON : MonoBehaviour
 
     private void AddBultInVariables()
     {
-        GoogleTagEditorMode.Value temp = new GoogleTagEditorMode.Value();
-        temp.key = "Container Version";
-        temp.value = "-1";
-        GTM.editorValues.Add(temp);
+        GoogleTagEditorMode.Value containerVersion = new GoogleTagEditorMode.Value();
+        containerVersion.key = "Container Version";
+        containerVersion.value = "-1";
+        GTM.editorValues.Add(containerVersion);
 
-        GoogleTagEditorMode.Value temp2 = new GoogleTagEditorMode.Value();
-        temp2.key = "expKey";
-        temp2.value = string.Empty;
-        GTM.editorValues.Add(temp2);
+        GoogleTagEditorMode.Value expKey = new GoogleTagEditorMode.Value();
+        expKey.key = "expKey";
+        expKey.value = string.Empty;
+        GTM.editorValues.Add(expKey);
     }
 }
