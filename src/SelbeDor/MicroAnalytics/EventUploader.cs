@@ -130,11 +130,11 @@ namespace SelbeDor.MicroAnalytics
                             uploadStartTime = Time.time;
                             yield return www.Send();
                             requestInProgress = null;
-                            bool isError = www.isError || www.responseCode != 200;
+                            bool isError = www.isError || www.responseCode != RESPONSE_OK;
                             
                             if (isError)
                             {
-                                if (www.responseCode == 400)
+                                if (www.responseCode == RESPONSE_BAD_REQUEST)
                                 {
                                     Debug.LogWarning("MicroAnalytics packet rejected");
                                     isError = false;
