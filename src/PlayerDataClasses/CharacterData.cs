@@ -92,9 +92,9 @@ namespace PlayerDataClasses
         {
             info.AddValue(TYPE, (int)this.type, typeof(int));
             info.AddValue(IS_UNLOCKED, System.Convert.ToBoolean(IsUnlocked), typeof(bool));
-            info.AddValue(BODY_COLOR, (int)this.bodyColorIndex, typeof(int));
-            info.AddValue(WEAR1_COLOR, (int)this.wear1ColorIndex, typeof(int));
-            info.AddValue(WEAR2_COLOR, (int)this.wear2ColorIndex, typeof(int));
+            info.AddValue(BODY_COLOR, this.bodyColorIndex, typeof(int));
+            info.AddValue(WEAR1_COLOR, this.wear1ColorIndex, typeof(int));
+            info.AddValue(WEAR2_COLOR, this.wear2ColorIndex, typeof(int));
         }
 
         public int GetBodyColorIndex()
