@@ -48,7 +48,7 @@ namespace SelbeDor
 					LogEvent(CategoryName, ActionName, value);
 					Dictionary<string, object> playerInfoEvent = new Dictionary<string, object>()
 					{
-						{"SessionTime",(object)value }
+						{"SessionTime",value }
 					};
 					MicroAnalytics.MicroAnalytics.LogEvent(CategoryName, LabelName, playerInfoEvent);
 
