@@ -41,8 +41,7 @@ public class PlayerData : Singleton<PlayerData>
     return 
         storedData.charactersData.FindAll(x => 
         {
-                bool isUnlocked = true;
-                return x.IsUnlocked == isUnlocked;
+                return x.IsUnlocked;
             }).Count;
     }
 
