@@ -39,9 +39,9 @@ public class StoreYoutubePanel : MonoBehaviour
     scroll.Refresh();
   }
 
-  void OnApplicationPause(bool isReturning)
+  void OnApplicationPause(bool pauseStatus)
   {
-    if (!isReturning && wasClicked)
+    if (!pauseStatus && wasClicked)
     {
       Reward();
     }
