@@ -239,20 +239,20 @@ public class PlayFabManager : Singleton<PlayFabManager>
     /// </summary>
     private void OnGetTitleDataSuccess()
     {
-        string json = requestKeys[0];
+        string requestKey = requestKeys[0];
         bool success = fileRequest.p_error == HttpRequestPlayFab.RequestError.NONE;
         requestKeys.RemoveAt(0);
-        Debug.Log("Title " + json);
+        Debug.Log("Title " + requestKey);
         if (success)
         {
-            if (json.Equals(Key))
+            if (requestKey.Equals(Key))
             {
                 var text = System.Text.Encoding.UTF8.GetString(fileRequest.p_fileData);
                 PlayerPrefs.SetString("NEW_CROSSPROMO_GAMES_INFO_JSON_STRING", text);
             }
             else
             {
-                Debug.LogError("CrossPromo: Title Data wrong; key: " + json + " left: " + string.Join(",", requestKeys.ToArray()));
+                Debug.LogError("CrossPromo: Title Data wrong; key: " + requestKey + " left: " + string.Join(",", requestKeys.ToArray()));
             }
         }
         else
