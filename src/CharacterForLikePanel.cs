@@ -69,10 +69,10 @@ public class CharacterForLikePanel : MonoBehaviour
     fbCoroutine = null;
   }
 
-  void OnApplicationPause(bool paused)
+  void OnApplicationPause(bool pauseStatus)
   {
     leftApp = true;
-    if (!paused && wasClicked)
+    if (!pauseStatus && wasClicked)
     {
       Reward();
     }
