@@ -28,7 +28,7 @@ public static class CommonMethods
 
     public static bool IsPortrait()
     {
-        return (float)Screen.height > (float)Screen.width;
+        return Screen.height > Screen.width;
     }
 
     /// <summary>
